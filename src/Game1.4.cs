@@ -20,81 +20,6 @@ namespace HyperShip
     /// </summary>
     public partial class Game1 : Microsoft.Xna.Framework.Game
     {
-        #region Datamembers
-        const float INTRO_TIME = 16f;
-        const float PRESS_START_COLOR_TIMER = .1f;
-        const float FILE_SAVE_INITIAL_TIME = 2.5f;
-        const float LOAD_SCREEN_FRAME_TIME = .25f;
-        const float UPSELL_TIME = 7.5f;
-        const float INTRO_SHOT_TIME = .3f;
-
-        private AudioEngine audioEngine;
-        private SoundBank soundBank;
-        private Stars currentStars;                 //my stars (eye candy)
-        private Camera currentCamera;               //my camera
-        private Level currentLevel;                 //my current level
-        private Blocks introBlocks;
-        private Awardments currentAwardments;
-        private Texture2D awardments;
-
-        private Color pressStartColor;              //color the press start sprite is displayed
-        private float pressStartColorTimer;         //timer for press start
-        private PlayerIndex lastPlayerIndex = 0;    //which player logged in and started game
-        private GameState currentGameState;         //current state of the game
-        private Menu currentMenu;                   //the current menu
-        private Ships currentShips;                 //all available ships for game
-        private Music currentMusic;                 //current songs
-        private GameTime loadStartTime;             //time load starts
-        private float loadScreenTimer;              //load screens timer 
-        private float introShotTimer;
-        private int introShotCount;
-        private int loadScreenFrame;                //load screens frame count
-
-        private Ship introShip;
-        private Item menuCoin;
-        private Vector2 menuHighlightPosition;
-
-        private bool playtFirstBullet;
-        private bool playSecondBullet;
-        private bool playThirdBullet;
-        private bool playFourthBullet;
-
-        private bool shipAlive = false;             //used for thread passing
-
-        private bool isUpdate;                      //used for Draw(gametime) of load screen
-        private StringBuilder percentComplete;      //string to hold load percentage complete
-        private int loadingLength;                  //amount of load that needs to be done
-        private bool gameOverSaveComplete;          //game over save complete
-        private bool storageDisconnected = false;   //storage device was disconnected during game
-        private bool goldUserFound;                 //gold user found status
-
-        private float loadingElapsedTime;                   //elapsed time for game during load screen
-        private Thread loadingScreenThread = null;          //background thread for load screen
-        private EventWaitHandle loadingScreenThreadExit;    //as it sounds
-        private GameTime gameTimeForThreads;                  //game time for update threads
-        
-        private bool updateThread3Complete;
-        private bool updateThread4Complete; //used to determine if all threads are complete
-        private bool updateThread5Complete;
-        private bool doGameOverSave = false;
-
-        private float elnoRiaIntroTimer;
-        private float introTimer;
-        private float fileSaveErrorTimer;                   //timer to let save error display before moving on
-        private String fileSaveMessage;
-        private bool storageDeviceSelected = false;
-        private bool isMaxSpeed = false;
-        private bool storageStarted = false;
-
-        long currentTime;
-        long elapsedTicks;
-        TimeSpan elapsedTime;
-
-        private List<Ship> titleShips;
-        private float ohNoScale;
-        private bool ohNoScaleUp;
-        #endregion
-
         #region Update Related
         /// <summary>
         /// Update game when paused
@@ -878,7 +803,7 @@ namespace HyperShip
                 {
                     // A missing Options.sav leaves the current volume and rumble settings
                     // unchanged.
-                    using (StorageContainer p_Container = this.OpenContainer(Program.Device, "HyperShipT2"))
+                    using (StorageContainer p_Container = OpenContainer(Program.Device, "HyperShipT2"))
                     {
                         //open and read Options
                         string filename = "Options.sav";

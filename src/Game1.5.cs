@@ -703,9 +703,9 @@ namespace HyperShip
                             DrawLoadGameScreen(gameTime);
                             break;
                         }
-                    case GameState.GameStateType.FunInfusedIntro:
+                    case GameState.GameStateType.ElnoRiaIntro:
                         {
-                            DrawFunInfusedIntro();
+                            DrawElnoRiaIntro();
                             break;
                         }
                     case GameState.GameStateType.Intro:
