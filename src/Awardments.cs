@@ -453,6 +453,7 @@ namespace HyperShip
                      {
                         thisAwardment.Complete = false;
                      }
+                     return true;
                   }
 
                   using (Stream stream = container.OpenFile(awardmentFileName, FileMode.Open))

@@ -247,6 +247,13 @@ namespace HyperShip
 
         }
 
+        protected override void OnExiting(object sender, ExitingEventArgs args)
+        {
+            // The worker threads loop until the state is DisposeGame, however the game ends.
+            currentGameState.CurrentGameState = GameState.GameStateType.DisposeGame;
+            base.OnExiting(sender, args);
+        }
+
         #region Update
         /// <summary>
         /// Allows the game to run logic such as updating the world, checking for collisions, 

@@ -311,13 +311,8 @@ namespace HyperShip
                 //connect to game timer
                 GameTime gameTime = GetGameTime(ref currentTime);
 
-                // Draw game content
-                DrawLoadScreen(gameTime);
-
-                // Present is called here because the loading thread draws its own frames while the
-                // main thread is blocked in UpdateLoadGame.
-                base.GraphicsDevice.Present();
-
+                // The device draws only on the main thread, so the load screen drawn there before
+                // loading began stays up; this thread only advances its timers.
                 // Update game
                 UpdateLoadScreen(gameTime);
             }

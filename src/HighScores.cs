@@ -25,7 +25,7 @@ namespace HyperShip
         public List<HighScore> FilteredHighScores;
         public HighScores(ContentManager content)
         {
-            highScoresSpriteFont = content.Load<SpriteFont>(@"fonts\ArcadeFontTexture");
+            highScoresSpriteFont = content.Load<SpriteFont>(@"Fonts\ArcadeFontTexture");
             FilteredHighScores = new List<HighScore>();
         }
 
