@@ -1,0 +1,80 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using HyperShip;
+using Microsoft.Xna.Framework.Storage;
+using Xunit;
+
+namespace HyperShip.Tests
+{
+    public class StartTests
+    {
+        static bool Loaded(Game1 game)
+        {
+            return GameRunner.State(game) != GameState.GameStateType.LoadGame;
+        }
+
+        [Fact]
+        public void TheGameLoadsAndReachesTheTitleScreenAfterTheIntros()
+        {
+            var seen = new List<GameState.GameStateType>();
+            GameRunner.Run((game, frame) =>
+            {
+                GameState.GameStateType state = GameRunner.State(game);
+                if (seen.Count == 0 || seen[seen.Count - 1] != state)
+                    seen.Add(state);
+                if (state != GameState.GameStateType.TitleScreen)
+                    return false;
+                Assert.Equal(11, GameRunner.Field<Level>(game, "currentLevel").Waves.Count);
+                return true;
+            }, 2500);
+            Assert.Equal(new[] { GameState.GameStateType.ElnoRiaIntro, GameState.GameStateType.Intro, GameState.GameStateType.TitleScreen },
+                seen.SkipWhile(s => s == GameState.GameStateType.LoadGame));
+        }
+
+        [Fact]
+        public void LoadWavesReadsEveryWaveFileIntoItsBlocksAndItems()
+        {
+            GameRunner.Run((game, frame) =>
+            {
+                if (!Loaded(game))
+                    return false;
+                Level level = GameRunner.Field<Level>(game, "currentLevel");
+                for (int i = 0; i < 11; i++)
+                {
+                    string[] sections = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Waves", "Wave" + i + ".txt")).Split("*END*");
+                    Func<string, List<string>> lines = text => text.Split('\n').Select(l => l.Trim()).Where(l => l.Length > 0 && l[0] != '-').ToList();
+                    Wave wave = level.Waves[i];
+                    Assert.Equal(lines(sections[0]), wave.CurrentBlocks.ListOfBlocks.Select(b =>
+                        string.Join(", ", (int)b.CurrentBlockType, b.Position.X, b.Position.Y, b.Speed.X)));
+                    Assert.Equal(lines(sections[1]), wave.CurrentItems.ListOfItems.Select(it =>
+                        string.Join(", ", (int)it.CurrentItemType, it.Position.X, it.Position.Y)));
+                    Assert.NotEmpty(wave.CurrentBlocks.ListOfBlocks);
+                }
+                return true;
+            }, 500);
+        }
+
+        [Fact]
+        public void AwardmentsSavedAndLoadedKeepTheirCompletionsAndAFirstLoadSucceeds()
+        {
+            GameRunner.Run((game, frame) =>
+            {
+                if (!Loaded(game))
+                    return false;
+                StorageDevice device = StorageDevice.EndShowSelector(StorageDevice.BeginShowSelector(null, null));
+                var saved = new Awardments(game.Content);
+                Assert.True(saved.LoadAwardments(device));
+                Assert.All(saved, a => Assert.False(a.Complete));
+                saved[0].Complete = true;
+                saved[7].Complete = true;
+                Assert.True(saved.SaveAwardments(device));
+                var loaded = new Awardments(game.Content);
+                Assert.True(loaded.LoadAwardments(device));
+                Assert.Equal(saved.Select(a => a.Complete), loaded.Select(a => a.Complete));
+                return true;
+            }, 500);
+        }
+    }
+}
