@@ -144,9 +144,7 @@ namespace HyperShip
         /// <returns>True or False.</returns>
         public bool SpaceBarPressed()
         {
-            // This always returns false, so callers never see a keyboard or button press through
-            // this method.
-            return false;
+            return KeyPressed(Keys.Space);
         }
 
         /// <summary>
@@ -155,7 +153,7 @@ namespace HyperShip
         /// <returns>True or False.</returns>
         public bool EnterPressed()
         {
-            return false;
+            return KeyPressed(Keys.Enter);
         }
 
         /// <summary>
@@ -164,7 +162,7 @@ namespace HyperShip
         /// <returns>True or False.</returns>
         public bool APressed()
         {
-            return false;
+            return KeyPressed(Keys.A);
         }
 
         /// <summary>
@@ -173,7 +171,16 @@ namespace HyperShip
         /// <returns>True or False.</returns>
         public bool BPressed()
         {
-            return false;
+            return KeyPressed(Keys.B);
+        }
+
+        /// <summary>
+        /// Check if a key went down this frame.
+        /// </summary>
+        /// <returns>True or False.</returns>
+        private bool KeyPressed(Keys key)
+        {
+            return currentKeyboardState.IsKeyDown(key) && previousKeyboardState.IsKeyUp(key);
         }
 
         /// <summary>

@@ -289,6 +289,7 @@ namespace HyperShip
                 player2GamePadState = GamePad.GetState(PlayerIndex.Two);
                 player3GamePadState = GamePad.GetState(PlayerIndex.Three);
                 player4GamePadState = GamePad.GetState(PlayerIndex.Four);
+                currentKeyboardState = Keyboard.GetState();
                 UpdateTimers(gameTime);
                 if (currentStars != null)
                 {
@@ -398,6 +399,7 @@ namespace HyperShip
                 previousPlayer2GamePadState = player2GamePadState;
                 previousPlayer3GamePadState = player3GamePadState;
                 previousPlayer4GamePadState = player4GamePadState;
+                previousKeyboardState = currentKeyboardState;
 
                 // Update the audio engine periodically
                 if (updateAudioTimer > 0f)

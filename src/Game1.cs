@@ -221,6 +221,8 @@ namespace HyperShip
         GamePadState previousPlayer2GamePadState;
         GamePadState previousPlayer3GamePadState;
         GamePadState previousPlayer4GamePadState;
+        KeyboardState currentKeyboardState;
+        KeyboardState previousKeyboardState;
 
         // Constants for this class
         const float ELNORIA_INTRO_TIME = 7f;

@@ -1,10 +1,13 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using HyperShip;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Input;
+using Stubs;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -25,15 +28,20 @@ namespace HyperShip.Tests
             return folder;
         }
 
-        public static void Run(Func<Game1, int, bool> script, int maxFrames, string saveFolder = null)
+        static readonly List<Action> releases = new List<Action>();
+
+        public static void Run(Func<Game1, int, bool> script, int maxFrames, string saveFolder = null, int pads = 1)
         {
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", saveFolder ?? NewSaveFolder());
             Exception failure = null;
             bool done = false;
             using (Game1 game = new Game1())
             {
+                VirtualGamePad.Attach(pads);
                 game.Components.Add(new ScriptComponent(game, frame =>
                 {
+                    releases.ForEach(release => release());
+                    releases.Clear();
                     try
                     {
                         done = script(game, frame);
@@ -53,6 +61,41 @@ namespace HyperShip.Tests
             if (failure != null)
                 throw new Exception("The script failed", failure);
             Assert.True(done, "The script did not finish within " + maxFrames + " frames");
+        }
+
+        /// <summary>Runs each step once a frame until it returns true, then the next.</summary>
+        public static Func<Game1, int, bool> Steps(params Func<Game1, bool>[] steps)
+        {
+            int current = 0;
+            return (game, frame) => steps[current](game) && ++current == steps.Length;
+        }
+
+        /// <summary>Presses a pad's button for one frame.</summary>
+        public static void Tap(Buttons button, int pad = 0)
+        {
+            VirtualGamePad.SetButton(pad, button, true);
+            releases.Add(() => VirtualGamePad.SetButton(pad, button, false));
+        }
+
+        /// <summary>Presses a key (an SDL key code) for one frame.</summary>
+        public static void TapKey(int sdlKeyCode)
+        {
+            VirtualGamePad.PushKey(sdlKeyCode, true);
+            releases.Add(() => VirtualGamePad.PushKey(sdlKeyCode, false));
+        }
+
+        /// <summary>A step that presses Start every other frame until the game is in the state.</summary>
+        public static Func<Game1, bool> PressStartUntil(GameState.GameStateType state)
+        {
+            int frame = 0;
+            return game =>
+            {
+                if (State(game) == state)
+                    return true;
+                if (++frame % 2 == 0)
+                    Tap(Buttons.Start);
+                return false;
+            };
         }
 
         public static T Field<T>(object owner, string name)
