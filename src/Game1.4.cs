@@ -798,7 +798,7 @@ namespace HyperShip
                 {
                     // A missing Options.sav leaves the current volume and rumble settings
                     // unchanged.
-                    using (StorageContainer p_Container = OpenContainer(Program.Device, "HyperShipT2"))
+                    using (StorageContainer p_Container = OpenContainer(Program.Device, "HypershipT2"))
                     {
                         //open and read Options
                         string filename = "Options.sav";

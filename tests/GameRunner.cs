@@ -77,11 +77,30 @@ namespace HyperShip.Tests
             releases.Add(() => VirtualGamePad.SetButton(pad, button, false));
         }
 
+        /// <summary>A step that presses a pad's button for one frame, then waits a frame.</summary>
+        public static Func<Game1, bool> Press(Buttons button, int pad = 0)
+        {
+            bool pressed = false;
+            return game =>
+            {
+                if (pressed)
+                    return true;
+                Tap(button, pad);
+                pressed = true;
+                return false;
+            };
+        }
+
         /// <summary>Presses a key (an SDL key code) for one frame.</summary>
         public static void TapKey(int sdlKeyCode)
         {
             VirtualGamePad.PushKey(sdlKeyCode, true);
             releases.Add(() => VirtualGamePad.PushKey(sdlKeyCode, false));
+        }
+
+        public static Func<Game1, bool> ToMenu()
+        {
+            return PressStartUntil(GameState.GameStateType.Menu);
         }
 
         /// <summary>A step that presses Start every other frame until the game is in the state.</summary>
