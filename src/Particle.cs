@@ -340,21 +340,19 @@ namespace HyperShip
 
 
             //Set the other Distance vars after if we need it for extra effect
-            if (SpreadXDistance <= 0)
+            if (SpreadXDistance > 0)
             {
-                // This branch runs only for zero or negative spread; every type set above has
-                // spread 0 or more, so it only yields values here when spread is 0, giving 0 and
-                // 0. For example -10 would give 5 and -5.
+                // A positive spread is split evenly either side of the origin; for example 15
+                // gives -7 and 7. A spread of 0 leaves both at 0.
                 SpreadXDistance1 = SpreadXDistance / 2 * -1;
                 SpreadXDistance2 = SpreadXDistance / 2;
             }
             else
             {
-                // Positive spreads always end up with both derived distances at 0.
                 SpreadXDistance1 = 0;
                 SpreadXDistance2 = 0;
             }
-            if (SpreadYDistance <= 0)
+            if (SpreadYDistance > 0)
             {
                 SpreadYDistance1 = SpreadYDistance / 2 * -1;
                 SpreadYDistance2 = SpreadYDistance / 2;

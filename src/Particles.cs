@@ -128,7 +128,7 @@ namespace HyperShip
                     TextureID = 20;
                     break;
                 case Particle.ParticleType.Gray:
-                    TextureID = 22;
+                    TextureID = 21;
                     break;
                 case Particle.ParticleType.Green:
                     TextureID = 23;

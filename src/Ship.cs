@@ -1198,9 +1198,12 @@ namespace HyperShip
                     }
 
                     //previous position trail
-                    spriteBatch.Draw(NormalTextures[normalAnimationFrame], PreviousPosition3, previousDrawColor3);
-                    spriteBatch.Draw(NormalTextures[normalAnimationFrame], PreviousPosition2, previousDrawColor2);
-                    spriteBatch.Draw(NormalTextures[normalAnimationFrame], PreviousPosition1, previousDrawColor1);
+                    if (!HideTrails)
+                    {
+                        spriteBatch.Draw(NormalTextures[normalAnimationFrame], PreviousPosition3, previousDrawColor3);
+                        spriteBatch.Draw(NormalTextures[normalAnimationFrame], PreviousPosition2, previousDrawColor2);
+                        spriteBatch.Draw(NormalTextures[normalAnimationFrame], PreviousPosition1, previousDrawColor1);
+                    }
 
                     spriteBatch.Draw(NormalTextures[normalAnimationFrame], Position, drawColor);
 

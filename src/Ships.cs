@@ -116,15 +116,15 @@ namespace HyperShip
         }
 
         /// <summary>
-        /// Returns true as soon as any ship is InActive or any ship still has RespawnTimer running.
-        /// It returns false only when every ship is in play and no respawn countdown is pending,
-        /// which is the one case where Update calls Respawn.
+        /// Returns true as soon as any ship is Alive or any ship still has RespawnTimer running.
+        /// It returns false only when no ship is alive and no respawn countdown is pending, which
+        /// is the one case where Update calls Respawn.
         /// </summary>
         public bool ShipAlive()
         {
             for (int i = 0; i < CurrentShips.Count; i++)
             {
-                if (CurrentShips[i].CurrentStatus == Ship.Status.InActive ||
+                if (CurrentShips[i].CurrentStatus == Ship.Status.Alive ||
                     CurrentShips[i].RespawnTimer > 0.0f)
                 {
                     return true;
