@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
@@ -90,6 +91,7 @@ namespace HyperShip
             CurrentItemID = 1;
             snapToGrid = 1;
             currentWave = new Wave(content, 1);
+            saveFile = "Wave0.txt";
             CurrentBlockMode = BlockMode.Add;
             WindowsPhoneMode = false;
         }
@@ -579,12 +581,15 @@ namespace HyperShip
         #region LoadFile
         private void LoadFile(ContentManager content)
         {
+            currentWave.Load(content, saveFile);
         }
         #endregion
 
         #region SaveFile
         private void SaveFile()
         {
+            // Written where Wave.Load reads the waves, the Waves folder beside the game.
+            File.WriteAllText(Path.Combine(AppContext.BaseDirectory, "Waves", saveFile), CreateSaveText());
         }
         #endregion
 

@@ -268,7 +268,7 @@ namespace HyperShip
             currentLevel.LoadWaves(Content, percentComplete, out loadingLength);
             // The state is switched before the loading screen thread is stopped. The worker keeps
             // drawing until the Join below returns.
-            currentGameState.CurrentGameState = GameState.GameStateType.ElnoRiaIntro;
+            currentGameState.CurrentGameState = Program.StartInEditor ? GameState.GameStateType.Editor : GameState.GameStateType.ElnoRiaIntro;
 
             percentComplete.Length = 0;
             percentComplete.Append("Starting Music");

@@ -153,6 +153,7 @@ namespace HyperShip
 
         private void UpdateEditor(GameTime gameTime)
         {
+            currentEditor.Update(gameTime, currentKeyboardState, previousKeyboardState, currentCamera, Content);
         }
 
         /// <summary>

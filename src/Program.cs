@@ -32,9 +32,15 @@ namespace HyperShip
         public static HighScores CurrentHighScores;
         public static int BlockLoopCount;
         public static int ItemLoopCount;
+        /// <summary>
+        /// Set by the "editor" argument: loading then ends in the level editor instead of the
+        /// intro.
+        /// </summary>
+        public static bool StartInEditor;
 
         static void Main(string[] args)
         {
+            StartInEditor = Array.IndexOf(args, "editor") >= 0;
             // The using block makes sure the Game is disposed after Run returns, which releases
             // graphics and content.
             using (Game1 game = new Game1())
