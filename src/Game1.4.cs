@@ -243,7 +243,7 @@ namespace HyperShip
         {
             // The worker must start before the asset and wave loading below. That loading blocks
             // the main thread until the end of this method, and only the worker keeps the load
-            // screen drawing in the meantime.
+            // screen timers running in the meantime.
             loadingScreenThread = new Thread(this.BackgroundWorkerThread);
             loadingScreenThreadExit = new EventWaitHandle(false, EventResetMode.ManualReset);
 
@@ -267,7 +267,7 @@ namespace HyperShip
             currentLevel.Waves.Clear();
             currentLevel.LoadWaves(Content, percentComplete, out loadingLength);
             // The state is switched before the loading screen thread is stopped. The worker keeps
-            // drawing until the Join below returns.
+            // running until the Join below returns.
             currentGameState.CurrentGameState = Program.StartInEditor ? GameState.GameStateType.Editor : GameState.GameStateType.ElnoRiaIntro;
 
             percentComplete.Length = 0;
