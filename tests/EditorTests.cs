@@ -74,11 +74,6 @@ namespace HyperShip.Tests
             return Field<Wave>(EditorOf(game), "currentWave");
         }
 
-        static Func<Game1, bool> Check(Action<Game1> assert)
-        {
-            return game => { assert(game); return true; };
-        }
-
         static void InEditor(params Func<Game1, bool>[] steps)
         {
             string wave0 = Path.Combine(AppContext.BaseDirectory, "Waves", "Wave0.txt");

@@ -70,6 +70,18 @@ namespace HyperShip.Tests
             return (game, frame) => steps[current](game) && ++current == steps.Length;
         }
 
+        /// <summary>A step that runs the assertions once.</summary>
+        public static Func<Game1, bool> Check(Action<Game1> assert)
+        {
+            return game => { assert(game); return true; };
+        }
+
+        /// <summary>A step that waits until the game is in the state.</summary>
+        public static Func<Game1, bool> InState(GameState.GameStateType state)
+        {
+            return game => State(game) == state;
+        }
+
         /// <summary>Presses a pad's button for one frame.</summary>
         public static void Tap(Buttons button, int pad = 0)
         {

@@ -17,16 +17,6 @@ namespace HyperShip.Tests
     {
         const GameState.GameStateType Playing = GameState.GameStateType.NormalGame;
 
-        static Func<Game1, bool> Check(Action<Game1> assert)
-        {
-            return game => { assert(game); return true; };
-        }
-
-        static Func<Game1, bool> InState(GameState.GameStateType state)
-        {
-            return game => State(game) == state;
-        }
-
         static Func<Game1, bool> Wait(int frames)
         {
             int left = frames;

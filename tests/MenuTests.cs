@@ -15,16 +15,6 @@ namespace HyperShip.Tests
     {
         const GameState.GameStateType Menu = GameState.GameStateType.Menu;
 
-        static Func<Game1, bool> Check(Action<Game1> assert)
-        {
-            return game => { assert(game); return true; };
-        }
-
-        static Func<Game1, bool> InState(GameState.GameStateType state)
-        {
-            return game => State(game) == state;
-        }
-
         /// <summary>From the title, to the main menu, down the menu and A.</summary>
         static List<Func<Game1, bool>> Open(int downs)
         {
