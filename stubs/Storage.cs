@@ -52,7 +52,7 @@ namespace Microsoft.Xna.Framework.Storage
         internal StorageContainer(string displayName)
         {
             folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData,
-                Environment.SpecialFolderOption.Create), "HyperShip", displayName);
+                Environment.SpecialFolderOption.Create), displayName);
             Directory.CreateDirectory(folder);
         }
 

@@ -357,7 +357,7 @@ namespace HyperShip.Tests
                 Press(Buttons.B), InState(Playing), Press(Buttons.DPadDown), Press(Buttons.A), InState(GameState.GameStateType.Help),
                 Press(Buttons.B), InState(Playing), Press(Buttons.DPadDown), Press(Buttons.A), InState(GameState.GameStateType.QuitConfirmation),
                 Press(Buttons.A), InState(GameState.GameStateType.Menu),
-                Check(game => Assert.True(File.Exists(Path.Combine(save, "HyperShip", "HyperShip", "Awardments.sav"))))), 600, save);
+                Check(game => Assert.True(File.Exists(Path.Combine(save, "HyperShip", "Awardments.sav"))))), 600, save);
         }
 
         [Fact]
@@ -378,7 +378,7 @@ namespace HyperShip.Tests
             Run(Script(StartGame(), Wait(20), lastLife, Killed(), game => { score = ShipOf(game).Score; return true; },
                 WithinFrames(135, over), Check(game =>
                 {
-                    string[] lines = File.ReadAllLines(Path.Combine(save, "HyperShip", "HypershipT2", "HighScores.txt"));
+                    string[] lines = File.ReadAllLines(Path.Combine(save, "HypershipT2", "HighScores.txt"));
                     var saved = new HighScore();
                     saved.Decode(Assert.Single(lines));
                     Assert.Equal(GameState.GameMode.Normal, saved.GameMode);
@@ -395,7 +395,7 @@ namespace HyperShip.Tests
             string save = NewSaveFolder();
             Purchased(() => Run(Script(StartGame(4), Wait(20), game => { ShipOf(game).Lives = 0; return true; }, Killed(),
                 WithinFrames(135, game => Field<bool>(game, "gameOverSaveComplete")),
-                Check(game => Assert.False(File.Exists(Path.Combine(save, "HyperShip", "HypershipT2", "HighScores.txt"))))), 900, save));
+                Check(game => Assert.False(File.Exists(Path.Combine(save, "HypershipT2", "HighScores.txt"))))), 900, save));
         }
 
         [Fact]

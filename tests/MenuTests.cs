@@ -37,7 +37,7 @@ namespace HyperShip.Tests
 
         static void WriteScores(string saveFolder, params (GameState.GameMode mode, int count)[] scores)
         {
-            string folder = Path.Combine(saveFolder, "HyperShip", "HypershipT2");
+            string folder = Path.Combine(saveFolder, "HypershipT2");
             Directory.CreateDirectory(folder);
             File.WriteAllLines(Path.Combine(folder, "HighScores.txt"), scores.SelectMany(s => Enumerable.Range(1, s.count).Select(i =>
                 new HighScore { Name = s.mode + i.ToString(), Score = 1000 * i, MaxSpeed = 700, Waves = 2, ScoreDate = DateTime.Today, GameMode = s.mode }.Encode())));
@@ -47,7 +47,7 @@ namespace HyperShip.Tests
         public void OptionsChangedAreSavedWhenLeavingAndReadBackOnTheNextStart()
         {
             string save = NewSaveFolder();
-            string file = Path.Combine(save, "HyperShip", "HypershipT2", "Options.sav");
+            string file = Path.Combine(save, "HypershipT2", "Options.sav");
             Run(Script(Open(3), InState(GameState.GameStateType.Options),
                 Press(Buttons.DPadLeft), Press(Buttons.DPadDown), Press(Buttons.DPadRight), Press(Buttons.DPadDown), Press(Buttons.DPadRight),
                 Press(Buttons.B), game => State(game) == Menu && File.Exists(file) && File.ReadAllLines(file).Length == 3), 400, save);
