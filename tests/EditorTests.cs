@@ -53,15 +53,7 @@ namespace HyperShip.Tests
         /// <summary>A step that presses a key for one frame, then waits a frame.</summary>
         static Func<Game1, bool> Key(int sdlKeyCode)
         {
-            bool pressed = false;
-            return game =>
-            {
-                if (pressed)
-                    return true;
-                TapKey(sdlKeyCode);
-                pressed = true;
-                return false;
-            };
+            return Once(() => TapKey(sdlKeyCode));
         }
 
         static Editor EditorOf(Game1 game)

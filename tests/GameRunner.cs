@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using HyperShip;
 using Microsoft.Xna.Framework;
@@ -70,6 +71,26 @@ namespace HyperShip.Tests
             return (game, frame) => steps[current](game) && ++current == steps.Length;
         }
 
+        /// <summary>Runs the steps given first, then the ones after them.</summary>
+        public static Func<Game1, int, bool> Script(List<Func<Game1, bool>> steps, params Func<Game1, bool>[] more)
+        {
+            return Steps(steps.Concat(more).ToArray());
+        }
+
+        /// <summary>A step that acts once, then waits a frame.</summary>
+        public static Func<Game1, bool> Once(Action act)
+        {
+            bool done = false;
+            return game =>
+            {
+                if (done)
+                    return true;
+                act();
+                done = true;
+                return false;
+            };
+        }
+
         /// <summary>A step that runs the assertions once.</summary>
         public static Func<Game1, bool> Check(Action<Game1> assert)
         {
@@ -92,15 +113,7 @@ namespace HyperShip.Tests
         /// <summary>A step that presses a pad's button for one frame, then waits a frame.</summary>
         public static Func<Game1, bool> Press(Buttons button, int pad = 0)
         {
-            bool pressed = false;
-            return game =>
-            {
-                if (pressed)
-                    return true;
-                Tap(button, pad);
-                pressed = true;
-                return false;
-            };
+            return Once(() => Tap(button, pad));
         }
 
         /// <summary>Presses a key (an SDL key code) for one frame.</summary>

@@ -65,11 +65,6 @@ namespace HyperShip.Tests
             return steps;
         }
 
-        static Func<Game1, int, bool> Script(List<Func<Game1, bool>> steps, params Func<Game1, bool>[] more)
-        {
-            return Steps(steps.Concat(more).ToArray());
-        }
-
         /// <summary>Puts a new block of the wave where the ship is, first in the wave's scan order.</summary>
         static Block PlaceBlock(Game1 game, Block.BlockType type, Vector2 offset)
         {
@@ -102,14 +97,14 @@ namespace HyperShip.Tests
             };
         }
 
-        static Func<Game1, bool> Killed(Block.BlockType type = Block.BlockType.Blue)
+        static Func<Game1, bool> Killed()
         {
             bool placed = false;
             return game =>
             {
                 if (!placed && ShipOf(game).InvunerableOnRespawnTimer <= 0)
                 {
-                    PlaceBlock(game, type, Vector2.Zero);
+                    PlaceBlock(game, Block.BlockType.Blue, Vector2.Zero);
                     placed = true;
                 }
                 return ShipOf(game).CurrentStatus == Ship.Status.Dead;

@@ -25,11 +25,6 @@ namespace HyperShip.Tests
             return steps;
         }
 
-        static Func<Game1, int, bool> Script(List<Func<Game1, bool>> steps, params Func<Game1, bool>[] more)
-        {
-            return Steps(steps.Concat(more).ToArray());
-        }
-
         static Music MusicOf(Game1 game)
         {
             return Field<Music>(game, "currentMusic");
