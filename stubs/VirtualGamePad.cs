@@ -48,7 +48,6 @@ namespace Stubs
         [DllImport(Sdl)] static extern IntPtr SDL_JoystickOpen(int deviceIndex);
         [DllImport(Sdl)] static extern int SDL_JoystickSetVirtualAxis(IntPtr joystick, int axis, short value);
         [DllImport(Sdl)] static extern int SDL_JoystickSetVirtualButton(IntPtr joystick, int button, byte value);
-        [DllImport(Sdl)] static extern IntPtr SDL_GetKeyboardState(out int numkeys);
         [DllImport(Sdl)] static extern int SDL_PushEvent(byte[] sdlEvent);
 
         /// <summary>True once MonoGame has started SDL's game controller subsystem.</summary>
@@ -106,26 +105,35 @@ namespace Stubs
             Buttons.LeftTrigger, Buttons.RightTrigger
         };
 
+        [UnmanagedFunctionPointer(CallingConvention.Cdecl)]
+        delegate int EventFilter(IntPtr userdata, IntPtr sdlEvent);
+
+        [DllImport(Sdl)] static extern void SDL_AddEventWatch(EventFilter filter, IntPtr userdata);
+
+        // Kept here so that the collector leaves it alone while SDL calls it.
+        static readonly EventFilter mirrorKey = MirrorKey;
+
+        /// <summary>
+        /// Attaches pad One and copies the mirrored keys onto it from an SDL event watch. SDL calls
+        /// the watch while it pumps the key events, before it updates the pads in that same pump,
+        /// so a key reaches the pad in the frame in which the game's keyboard state sees it.
+        /// </summary>
         internal static void MirrorKeyboard()
         {
             while (!Ready)
                 Thread.Sleep(10);
             Attach(1);
-            IntPtr keyboard = SDL_GetKeyboardState(out _);
-            bool[] down = new bool[mirroredKeys.Length];
-            while (Ready)
-            {
-                for (int i = 0; i < mirroredKeys.Length; i++)
-                {
-                    bool pressed = Marshal.ReadByte(keyboard, mirroredKeys[i]) != 0;
-                    if (pressed != down[i])
-                    {
-                        down[i] = pressed;
-                        SetButton(0, mirroredButtons[i], pressed);
-                    }
-                }
-                Thread.Sleep(5);
-            }
+            SDL_AddEventWatch(mirrorKey, IntPtr.Zero);
+        }
+
+        static int MirrorKey(IntPtr userdata, IntPtr sdlEvent)
+        {
+            // SDL_KEYDOWN (0x300) and SDL_KEYUP (0x301) carry the scan code at byte 16.
+            int type = Marshal.ReadInt32(sdlEvent);
+            int key = Array.IndexOf(mirroredKeys, Marshal.ReadInt32(sdlEvent, 16));
+            if ((type == 0x300 || type == 0x301) && key >= 0)
+                SetButton(0, mirroredButtons[key], type == 0x300);
+            return 1;
         }
     }
 }

@@ -1,6 +1,10 @@
+using System;
 using HyperShip;
+using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
+using Stubs;
 using Xunit;
+using static HyperShip.Tests.GameRunner;
 
 namespace HyperShip.Tests
 {
@@ -33,6 +37,20 @@ namespace HyperShip.Tests
                 game => { GameRunner.TapKey(SdlKeyA); return true; },
                 game => (last = GameRunner.State(game)) == GameState.GameStateType.DisposeGame), 400);
             Assert.Equal(GameState.GameStateType.DisposeGame, last);
+        }
+
+        [Fact]
+        public void ReturnThroughTheKeyboardHookOpensOptionsAndTheyStayOpen()
+        {
+            const ulong XKeyReturn = 0xff0d;
+            int frames = 0;
+            Func<int, Func<Game1, bool>> wait = count => game => ++frames % count == 0;
+            Run(Steps(
+                Once(() => typeof(VirtualGamePad).Assembly.GetType("StartupHook").GetMethod("Initialize").Invoke(null, null)),
+                game => GamePad.GetState(PlayerIndex.One).IsConnected,
+                ToMenu(), Press(Buttons.DPadDown), Press(Buttons.DPadDown), Press(Buttons.DPadDown),
+                Once(() => XKey(XKeyReturn, true)), wait(5), Once(() => XKey(XKeyReturn, false)), wait(10),
+                Check(game => Assert.Equal(GameState.GameStateType.Options, State(game)))), 400, pads: 0);
         }
     }
 }

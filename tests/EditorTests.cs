@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Runtime.InteropServices;
 using HyperShip;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
@@ -14,21 +13,6 @@ namespace HyperShip.Tests
     {
         const int F1 = 0x4000003A, F2 = 0x4000003B, Enter = 13, Space = 32, RightShift = 0x400000E5;
 
-        [DllImport("libX11.so.6")] static extern IntPtr XOpenDisplay(string name);
-        [DllImport("libX11.so.6")] static extern int XFlush(IntPtr display);
-        [DllImport("libXtst.so.6")] static extern int XTestFakeButtonEvent(IntPtr display, uint button, bool isPress, ulong delay);
-
-        static IntPtr display;
-
-        /// <summary>Presses the X server's left mouse button (the editor reads the pointer from X).</summary>
-        static void LeftButton(bool down)
-        {
-            if (display == IntPtr.Zero)
-                display = XOpenDisplay(null);
-            XTestFakeButtonEvent(display, 1, down, 0);
-            XFlush(display);
-        }
-
         /// <summary>A step that clicks at a window position for one frame, then waits a frame.</summary>
         static Func<Game1, bool> Click(int x, int y)
         {
@@ -39,10 +23,10 @@ namespace HyperShip.Tests
                 {
                     case 0:
                         Mouse.SetPosition(x, y);
-                        LeftButton(true);
+                        XButton(1, true);
                         return false;
                     case 1:
-                        LeftButton(false);
+                        XButton(1, false);
                         return false;
                     default:
                         return true;

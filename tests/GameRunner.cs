@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using HyperShip;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
@@ -121,6 +122,35 @@ namespace HyperShip.Tests
         {
             VirtualGamePad.PushKey(sdlKeyCode, true);
             releases.Add(() => VirtualGamePad.PushKey(sdlKeyCode, false));
+        }
+
+        [DllImport("libX11.so.6")] static extern IntPtr XOpenDisplay(string name);
+        [DllImport("libX11.so.6")] static extern int XFlush(IntPtr display);
+        [DllImport("libX11.so.6")] static extern byte XKeysymToKeycode(IntPtr display, ulong keysym);
+        [DllImport("libXtst.so.6")] static extern int XTestFakeButtonEvent(IntPtr display, uint button, bool isPress, ulong delay);
+        [DllImport("libXtst.so.6")] static extern int XTestFakeKeyEvent(IntPtr display, uint keycode, bool isPress, ulong delay);
+
+        static IntPtr display;
+
+        static IntPtr Display()
+        {
+            if (display == IntPtr.Zero)
+                display = XOpenDisplay(null);
+            return display;
+        }
+
+        /// <summary>Presses or releases an X server mouse button (MonoGame reads the mouse from X).</summary>
+        public static void XButton(uint button, bool down)
+        {
+            XTestFakeButtonEvent(Display(), button, down, 0);
+            XFlush(display);
+        }
+
+        /// <summary>Presses or releases a key (an X keysym) at the X server, as a real keyboard does.</summary>
+        public static void XKey(ulong keysym, bool down)
+        {
+            XTestFakeKeyEvent(Display(), XKeysymToKeycode(display, keysym), down, 0);
+            XFlush(display);
         }
 
         public static Func<Game1, bool> ToMenu()
