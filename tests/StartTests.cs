@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using HyperShip;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Storage;
 using Xunit;
 
@@ -73,6 +75,26 @@ namespace HyperShip.Tests
                 var loaded = new Awardments(game.Content);
                 Assert.True(loaded.LoadAwardments(device));
                 Assert.Equal(saved.Select(a => a.Complete), loaded.Select(a => a.Complete));
+                return true;
+            }, 500);
+        }
+
+        [Fact]
+        public void TheArtEachFrameIsDrawnOnFirstCoversTheWholeScreen()
+        {
+            GameRunner.Run((game, frame) =>
+            {
+                if (!Loaded(game))
+                    return false;
+                var first = new[] { "loading1", "loading2", "loading3", "loading4" }.Select(name => GameRunner.Field<Texture2D>(game, name))
+                    .Append(GameRunner.Field<Texture2D>(GameRunner.Field<Stars>(game, "currentStars"), "starBackground"));
+                foreach (Texture2D texture in first)
+                {
+                    Color[] pixels = new Color[texture.Width * texture.Height];
+                    texture.GetData(pixels);
+                    Assert.True(texture.Width >= 1280 && texture.Height >= 720);
+                    Assert.True(pixels.All(pixel => pixel.A == 255));
+                }
                 return true;
             }, 500);
         }

@@ -30,6 +30,8 @@ FULL = set("UI/" + n for n in "Title Join Help1 Help2 Help3 Help4 Credits1 Credi
            "TrialEndMessage ExitConfirmation QuitConfirmation Restart NoHighScores ElnoRiaBackground OtherGames1 "
            "OtherGames2 OtherGames3 OtherGames4 OtherGames5".split()) | {
            "Background/StarBackground", "Background/StarCover", "Debug/SafeZone"}
+# Full-screen art that a frame is drawn on first covers the last frame, so it is opaque black.
+COVERS = {"Background/StarBackground", "UI/Loading1", "UI/Loading2", "UI/Loading3", "UI/Loading4"}
 PRIMITIVES = {"Debug/Red": (255, 0, 0), "Debug/DarkRed": (139, 0, 0), "Debug/Black": (0, 0, 0),
               "Debug/White": (255, 255, 255), "UI/Red": (255, 0, 0), "UI/Black": (0, 0, 0)}
 # (pattern, width, height, colour): the first pattern that matches a name gives its size and colour.
@@ -142,7 +144,7 @@ def main():
             "/profile:Reach", "/compress:False", ""]
     for name in names("Texture2D"):
         if name in FULL:
-            size, rgba = (1280, 720), (0, 0, 0, 0)
+            size, rgba = (1280, 720), (0, 0, 0, 255 if name in COVERS else 0)
         elif name in PRIMITIVES:
             size, rgba = (1, 1), PRIMITIVES[name] + (255,)
         else:
