@@ -43,8 +43,11 @@ namespace HyperShip.Tests
         public void ReturnThroughTheKeyboardHookOpensOptionsAndTheyStayOpen()
         {
             const ulong XKeyReturn = 0xff0d;
-            int frames = 0;
-            Func<int, Func<Game1, bool>> wait = count => game => ++frames % count == 0;
+            Func<int, Func<Game1, bool>> wait = count =>
+            {
+                int frames = 0;
+                return game => ++frames == count;
+            };
             Run(Steps(
                 Once(() => typeof(VirtualGamePad).Assembly.GetType("StartupHook").GetMethod("Initialize").Invoke(null, null)),
                 game => GamePad.GetState(PlayerIndex.One).IsConnected,
