@@ -39,7 +39,7 @@ namespace HyperShip
       public bool NeedToSave;
 
       /// <summary>
-      /// Set by Shot.ShotHitsBlock when a big asteroid takes damage. Update reads it to complete
+      /// Set by Shot.ShotHitsBlock when a shot destroys a big asteroid. Update reads it to complete
       /// DestroyGiantAsteroid.
       /// </summary>
       public bool GiantAsteroidDestroyed;

@@ -897,6 +897,9 @@ namespace HyperShip
                         break;
                     case BlockType.GreenSand:
                     case BlockType.YellowSand:
+                    case BlockType.BlueSand:
+                    case BlockType.WhiteSand:
+                    case BlockType.BlackSand:
                         soundBank.PlayCue("SandExplode");
                         break;
                     case BlockType.SpaceBees:

@@ -58,10 +58,10 @@ namespace HyperShip
                 ListOfBlocks[i].Update(levelSpeed, currentCamera);
 
                 // Unlike Update, this returns as soon as one block has passed below the range.
-                // Later blocks are left for the next frame.
+                // Later blocks are left for the next frame, which starts after the passed block.
                 if (ListOfBlocks[i].Position.Y > currentCamera.Position.Y + 360 + 512)
                 {
-                    LastInactiveBlock = i;
+                    LastInactiveBlock = i + 1;
                     return;
                 }
             }

@@ -33,8 +33,8 @@ namespace HyperShip
             direction = Center - v;
             distanceSquared = direction.LengthSquared();
             // The squared distance is compared so no square root is needed. A center inside or on
-            // the rectangle gives distance 0, so it returns false.
-            return ((distanceSquared > 0) && (distanceSquared < (Radius * Radius)));
+            // the rectangle gives distance 0, so it intersects.
+            return (distanceSquared < (Radius * Radius));
         }
     }
 }

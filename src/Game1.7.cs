@@ -369,14 +369,14 @@ namespace HyperShip
         /// </summary>
         void LoadLocalGamersOnThisXbox()
         {
-            List<string> localGamers = new List<string>();
+            localGamers = new List<string>();
             try{
             if (Program.Device != null)
             {
                 using (StorageContainer container = OpenContainer(Program.Device, "HypershipT2"))
                 {
                     string filename = "LocalLocalGamerList.sav";
-                    if (File.Exists(filename))
+                    if (container.FileExists(filename))
                     {
                         using (Stream file = container.OpenFile(filename, FileMode.Open))
                         {

@@ -186,6 +186,7 @@ namespace HyperShip
         float updateAudioTimer;
         int completedAllWavesCount = 0;
         List<Ship> titleShips = new List<Ship>();
+        List<string> localGamers;
         float ohNoScale = 1.0f;
         bool ohNoScaleUp = true;
         bool isHighScoresMenu = false;

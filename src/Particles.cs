@@ -291,9 +291,9 @@ namespace HyperShip
                         this.alphaAmount = this.ListOfParticles[0].MaxAlphaAmount;
                     }
 
-                    // All particles are drawn, including the unplaced second half when there are
-                    // more than two players.
-                    for (int x = 0; x < this.ListOfParticles.Count(); x++)
+                    // Only the particles placed and updated are drawn, the first half when there
+                    // are more than two players.
+                    for (int x = 0; x < this.particleCount; x++)
                     {
                         spriteBatch.Draw(Program.CurrentTextureManager.Textures[TextureID], new Rectangle((int)this.ListOfParticles[x].Position.X, (int)this.ListOfParticles[x].Position.Y, this.ListOfParticles[x].Width, this.ListOfParticles[x].Height), Color.White * this.alphaAmount);
                     }
@@ -388,6 +388,7 @@ namespace HyperShip
                         currentLocation.Y + tractorBeamHeight + 65);
                     this.ListOfParticles[x].Active = true;
                     this.ListOfParticles[x].Speed = new Vector2(0, BEAM_PARTICLE_INITIAL_SPEED + this.randomSpeed);
+                    this.ListOfParticles[x].Direction = Vector2.UnitY;
                     this.ListOfParticles[x].Position = this.startLocation;
                     // Only one inactive particle is started per call. If every particle is active,
                     // nothing happens.

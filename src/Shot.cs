@@ -149,9 +149,8 @@ namespace HyperShip
                   break;
                }
 
-               // A shot can hit more than one block in the same frame. The shot becomes InActive
-               // on the first hit, but the loop keeps going.
-               if (currentBlocks.ListOfBlocks[i].CurrentBlockStatus == Block.BlockStatus.Active)
+               // The shot becomes InActive on its first hit, so it hits one block at most.
+               if (currentBlocks.ListOfBlocks[i].CurrentBlockStatus == Block.BlockStatus.Active && CurrentShotStatus == ShotStatus.Active)
                {
                   if (currentBlocks.ListOfBlocks[i].UseCircle)
                   {
@@ -194,13 +193,6 @@ namespace HyperShip
 
          if (thisBlock.Destroyable || CurrentShotType == ShotType.PowerShot)
          {
-            // Set on any damaging hit to a big asteroid, before checking whether the asteroid
-            // dies.
-            if (thisBlock.CurrentBlockType == Block.BlockType.BigAsteroid1 || thisBlock.CurrentBlockType == Block.BlockType.BigAsteroid2)
-            {
-               currentAwardments.GiantAsteroidDestroyed = true;
-            }
-
             if (!MaxSpeedShot)
             {
                thisBlock.Health -= Damage;
@@ -213,6 +205,11 @@ namespace HyperShip
             // A power shot always destroys the block, regardless of the health left.
             if (thisBlock.Health <= 0 || CurrentShotType == ShotType.PowerShot) // if not alive, the shot will kill it
             {
+               if (thisBlock.CurrentBlockType == Block.BlockType.BigAsteroid1 || thisBlock.CurrentBlockType == Block.BlockType.BigAsteroid2)
+               {
+                  currentAwardments.GiantAsteroidDestroyed = true;
+               }
+
                if (thisBlock.CurrentBlockType == Block.BlockType.SpaceBees)
                {
                   currentAwardments.HitBees = true;

@@ -4,7 +4,9 @@ using System.IO;
 using System.Linq;
 using HyperShip;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.GamerServices;
+using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
 using Stubs;
@@ -227,8 +229,18 @@ namespace HyperShip.Tests
         public void ShotsDestroyABlockForItsPointsAndABlockKillsTheShip()
         {
             Block target = null;
+            Assert.True(new Circle(new Vector2(10, 10), 5).Intersects(new Rectangle(0, 0, 20, 20)));
             Run(Script(StartGame(), Wait(5), game => { target = PlaceBlock(game, Block.BlockType.GreenSand, new Vector2(0, -200)); return true; },
                 Press(Buttons.A), WithinFrames(40, game => target.CurrentBlockStatus == Block.BlockStatus.Inactive),
+                Check(game =>
+                {
+                    var overlapping = new[] { PlaceBlock(game, Block.BlockType.GreenSand, new Vector2(0, -200)), PlaceBlock(game, Block.BlockType.GreenSand, new Vector2(0, -200)) };
+                    Shot shot = ShipOf(game).CurrentShots.ListOfShots.First(s => s.CurrentShotStatus == ShotStatus.InActive);
+                    shot.Position = overlapping[0].Position + new Vector2(26, 16);
+                    shot.CurrentShotStatus = ShotStatus.Active;
+                    shot.UpdateIntroShots(Field<Camera>(game, "currentCamera"), WaveOf(game).CurrentBlocks, ShipOf(game), Field<SoundBank>(game, "soundBank"), Field<Awardments>(game, "currentAwardments"));
+                    Assert.Single(overlapping, block => block.CurrentBlockStatus == Block.BlockStatus.Inactive);
+                }),
                 Killed(), Wait(2), Check(game => Assert.True(Program.LevelSpeed < 1))), 600);
         }
 
@@ -419,6 +431,29 @@ namespace HyperShip.Tests
             {
                 var gray = new Particles(1, game.Content, Particle.ParticleType.Gray);
                 Assert.Same(game.Content.Load<Microsoft.Xna.Framework.Graphics.Texture2D>("Particles\\Gray"), Program.CurrentTextureManager.Textures[gray.TextureID]);
+                int players = Program.PlayerCount;
+                Program.PlayerCount = 1;
+                var beam = new Particles(20, game.Content, Particle.ParticleType.BlueLaser) { UseIndividualParticleTimer = true };
+                for (int i = 0; i < 20; i++)
+                    beam.StartParticle(Vector2.Zero, 0);
+                beam.Update();
+                Assert.All(beam.ListOfParticles, particle => Assert.True(particle.Position.Y < 65));
+                // With more than two players only the first half is placed, and only that half is drawn.
+                Program.PlayerCount = 3;
+                var explosion = new Particles(4, game.Content, Particle.ParticleType.Orange);
+                explosion.StartExplosion(new Vector2(640, 360));
+                var target = new RenderTarget2D(game.GraphicsDevice, 64, 64);
+                game.GraphicsDevice.SetRenderTarget(target);
+                game.GraphicsDevice.Clear(Color.Transparent);
+                var batch = new SpriteBatch(game.GraphicsDevice);
+                batch.Begin();
+                explosion.Draw(batch);
+                batch.End();
+                game.GraphicsDevice.SetRenderTarget(null);
+                var pixels = new Color[64 * 64];
+                target.GetData(pixels);
+                Assert.All(pixels, pixel => Assert.Equal(0, pixel.A));
+                Program.PlayerCount = players;
             })), 400);
         }
     }

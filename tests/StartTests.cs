@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using HyperShip;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
@@ -29,6 +30,13 @@ namespace HyperShip.Tests
                 if (state != GameState.GameStateType.TitleScreen)
                     return false;
                 Assert.Equal(11, GameRunner.Field<Level>(game, "currentLevel").Waves.Count);
+                // The intro's blocks: one that has passed below the view leaves the later ones updated.
+                var blocks = new Blocks(game.Content);
+                var later = new Block(game.Content, Block.BlockType.Blue) { Position = new Vector2(640, 300), HitTimer = 1 };
+                blocks.ListOfBlocks.AddRange(new[] { new Block(game.Content, Block.BlockType.Blue) { Position = new Vector2(640, 1300) }, later });
+                blocks.UpdateIntro(Vector2.Zero, new Camera());
+                blocks.UpdateIntro(Vector2.Zero, new Camera());
+                Assert.True(later.HitTimer < 1);
                 return true;
             }, 2500);
             Assert.Equal(new[] { GameState.GameStateType.ElnoRiaIntro, GameState.GameStateType.Intro, GameState.GameStateType.TitleScreen },
@@ -77,6 +85,19 @@ namespace HyperShip.Tests
                 Assert.Equal(saved.Select(a => a.Complete), loaded.Select(a => a.Complete));
                 return true;
             }, 500);
+        }
+
+        [Fact]
+        public void LocalGamersSavedInTheContainerAreReadBack()
+        {
+            string save = GameRunner.NewSaveFolder();
+            Directory.CreateDirectory(Path.Combine(save, "HypershipT2"));
+            File.WriteAllLines(Path.Combine(save, "HypershipT2", "LocalLocalGamerList.sav"), new[] { "One", "Two" });
+            GameRunner.Run(GameRunner.Steps(GameRunner.ToMenu(), GameRunner.Check(game =>
+            {
+                typeof(Game1).GetMethod("LoadLocalGamersOnThisXbox", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(game, null);
+                Assert.Equal(new[] { "One", "Two" }, GameRunner.Field<List<string>>(game, "localGamers"));
+            })), 400, save);
         }
 
         [Fact]
