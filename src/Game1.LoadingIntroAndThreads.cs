@@ -608,10 +608,10 @@ namespace HyperShip
             {
                 if (introTimer > LOAD_SCREEN_FRAME_TIME)
                 {
-                    if (playtFirstBullet)
+                    if (playFirstBullet)
                     {
                         soundBank.PlayCue("BulletPoint");
-                        playtFirstBullet = false;
+                        playFirstBullet = false;
                     }
                 }
             }
@@ -798,23 +798,23 @@ namespace HyperShip
                 {
                     // A missing Options.sav leaves the current volume and rumble settings
                     // unchanged.
-                    using (StorageContainer p_Container = OpenContainer(Program.Device, "HypershipT2"))
+                    using (StorageContainer container = OpenContainer(Program.Device, "HypershipT2"))
                     {
                         //open and read Options
                         string filename = "Options.sav";
-                        if (p_Container.FileExists(filename))
+                        if (container.FileExists(filename))
                         {
-                            using (Stream p_Stream = p_Container.OpenFile(filename, FileMode.Open))
+                            using (Stream stream = container.OpenFile(filename, FileMode.Open))
                             {
-                                StreamReader p_StreamReader = new StreamReader(p_Stream);
+                                StreamReader reader = new StreamReader(stream);
                                 // The file is read as groups of three lines: effects volume, music
                                 // volume, and rumble as 0 or 1. If there are several groups, the
                                 // last one wins.
-                                while (p_StreamReader.Peek() > -1)
+                                while (reader.Peek() > -1)
                                 {
-                                    string value1 = p_StreamReader.ReadLine();
-                                    string value2 = p_StreamReader.ReadLine();
-                                    string value3 = p_StreamReader.ReadLine();
+                                    string value1 = reader.ReadLine();
+                                    string value2 = reader.ReadLine();
+                                    string value3 = reader.ReadLine();
                                     this.currentMusic.CurrentSoundEffectVolumeLevel = (Music.VolumeLevel)Convert.ToInt32(value1);
                                     this.currentMusic.CurrentMusicVolumeLevel = (Music.VolumeLevel)Convert.ToInt32(value2);
                                     this.currentGameState.EnableRumble = Convert.ToBoolean(Convert.ToInt32(value3));
@@ -823,9 +823,9 @@ namespace HyperShip
 
                             // Volumes are applied only after the whole file is read, and only when
                             // the file exists.
-                            AudioCategory p_LocalCategory = this.audioEngine.GetCategory("Default");
+                            AudioCategory audioCategory = this.audioEngine.GetCategory("Default");
                             this.currentMusic.SetMusicVolume();
-                            this.currentMusic.SetSoundEffectVolume(p_LocalCategory);
+                            this.currentMusic.SetSoundEffectVolume(audioCategory);
                         }
                     }
                 }

@@ -121,7 +121,7 @@ namespace HyperShip
         Item gameOverCoin;
         Vector2 menuHighlightPosition;
         Vector2 gameModeHighlightPosition;
-        bool playtFirstBullet;
+        bool playFirstBullet;
         bool playSecondBullet;
         bool playThirdBullet;
         bool playFourthBullet;
@@ -287,7 +287,7 @@ namespace HyperShip
             percentComplete = new StringBuilder();
             percentComplete.Append("Collecting pixels...");
             // All four bullet flags start true, so each intro shot sound can play once.
-            playtFirstBullet = true;
+            playFirstBullet = true;
             playSecondBullet = true;
             playThirdBullet = true;
             playFourthBullet = true;

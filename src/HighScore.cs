@@ -20,19 +20,18 @@ namespace HyperShip
         public string Encode() {
             // Field order must match Decode. A Name containing ';' would shift every later field
             // when read back.
-            string final_output_Score = "{0};{1};{2};{3};{4};{5}";
-            object[] theSetProdGoodPerformance = new object[6];
-            theSetProdGoodPerformance[0] = Name;
-            theSetProdGoodPerformance[1] = Score;
-            theSetProdGoodPerformance[2] = MaxSpeed;
-            theSetProdGoodPerformance[3] = Waves;
+            object[] fields = new object[6];
+            fields[0] = Name;
+            fields[1] = Score;
+            fields[2] = MaxSpeed;
+            fields[3] = Waves;
             // Numbers and the date are formatted with the current culture, and Decode parses with
             // it too. Entries only round-trip under the same culture settings.
-            theSetProdGoodPerformance[4] = ScoreDate;
+            fields[4] = ScoreDate;
             // The mode is stored as its integer value, so reordering the enum changes the meaning
             // of saved entries.
-            theSetProdGoodPerformance[5] = Convert.ToInt32(GameMode);
-            return String.Format(final_output_Score, theSetProdGoodPerformance);
+            fields[5] = Convert.ToInt32(GameMode);
+            return String.Format("{0};{1};{2};{3};{4};{5}", fields);
         }
         /// <summary>
         /// Orders higher scores first.

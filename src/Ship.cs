@@ -52,7 +52,7 @@ namespace HyperShip
 
         //boost
         float boostLeftTimer;
-        float boostRightTImer;
+        float boostRightTimer;
 
         float blinkTimer;
 
@@ -675,9 +675,9 @@ namespace HyperShip
                     }
 
                     //boost
-                    if (boostRightTImer > 0)
+                    if (boostRightTimer > 0)
                     {
-                        boostRightTImer -= Program.ElapsedTime;
+                        boostRightTimer -= Program.ElapsedTime;
                     }
 
                     if (boostLeftTimer > 0)
@@ -1023,18 +1023,18 @@ namespace HyperShip
             }
 
             //boost
-            if (boostLeftTimer <= 0 && boostRightTImer <= 0 && CurrentGamePadState.Buttons.LeftShoulder == ButtonState.Pressed &&
+            if (boostLeftTimer <= 0 && boostRightTimer <= 0 && CurrentGamePadState.Buttons.LeftShoulder == ButtonState.Pressed &&
                 previousGamePadState.Buttons.LeftShoulder != ButtonState.Pressed)
             {
                 soundBank.PlayCue("Dodge");
                 boostLeftTimer = BOOST_TIME;
             }
 
-            if (boostLeftTimer <= 0 && boostRightTImer <= 0 && CurrentGamePadState.Buttons.RightShoulder == ButtonState.Pressed &&
+            if (boostLeftTimer <= 0 && boostRightTimer <= 0 && CurrentGamePadState.Buttons.RightShoulder == ButtonState.Pressed &&
                 previousGamePadState.Buttons.RightShoulder != ButtonState.Pressed)
             {
                 soundBank.PlayCue("Dodge");
-                 boostRightTImer = BOOST_TIME;
+                 boostRightTimer = BOOST_TIME;
             }
 
             // The boost adds 1300 units per second on top of stick movement for 0.1s, about 130
@@ -1044,7 +1044,7 @@ namespace HyperShip
                 Position.X -= BOOST_SPEED * Program.ElapsedTime;
             }
 
-            if (boostRightTImer > 0)
+            if (boostRightTimer > 0)
             {
                 Position.X += BOOST_SPEED * Program.ElapsedTime;
             }
