@@ -73,7 +73,7 @@ namespace HyperShip
         private SpriteFont scoreSpriteFont;
 
         private bool isLogo;
-        private Circle newCirle;
+        private Circle collissionCircle;
 
         private Vector2 centerPosition;
 
@@ -188,9 +188,9 @@ namespace HyperShip
                 centerPosition = new Vector2(Position.X + Width / 2, Position.Y + Height / 2);
                 // This is integer division, so for a 256-wide medium asteroid the radius is 256 /
                 // 2 - 4 = 124, a 4 pixel margin inside the sprite edge.
-                newCirle.Radius = Width / 2 - 4;
-                newCirle.Center = centerPosition;
-                return newCirle;
+                collissionCircle.Radius = Width / 2 - 4;
+                collissionCircle.Center = centerPosition;
+                return collissionCircle;
             }
         }
 
@@ -261,7 +261,7 @@ namespace HyperShip
             isLogo = true;
             // The circle is created here because CollissionCircle writes into it without checking
             // for null.
-            newCirle = new Circle();
+            collissionCircle = new Circle();
 
             Speed = Vector2.Zero;
             IsBlinking = false;
@@ -295,8 +295,8 @@ namespace HyperShip
             UseCircle = false;
             UseSourceRectangle = false;
             isLogo = false;
-            // newCirle is never created in this constructor, so reading CollissionCircle on a
-            // typed block depends on what Circle does when it is left at its default value.
+            // collissionCircle is never created in this constructor, so reading CollissionCircle on
+            // a typed block depends on what Circle does when it is left at its default value.
             Speed = Vector2.Zero;
             CauseDeflection = false;
 

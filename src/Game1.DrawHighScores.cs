@@ -36,38 +36,38 @@ namespace HyperShip
             spriteBatch.DrawString(scoreSpriteFont, "Waves", new Vector2(800, 245), Color.White);
             spriteBatch.DrawString(scoreSpriteFont, "Date", new Vector2(980, 245), Color.White);
             int count = 0;
-            int fontScore = startingDisplayScore;
+            int scoreIndex = startingDisplayScore;
             // Stops at the end of the filtered list or after 8 rows, so a startingDisplayScore
             // past the end just draws no rows, and an empty list shows only the headers.
-            while (fontScore < Program.CurrentHighScores.FilteredHighScores.Count && fontScore < startingDisplayScore + 8)
+            while (scoreIndex < Program.CurrentHighScores.FilteredHighScores.Count && scoreIndex < startingDisplayScore + 8)
             {
                 // Rank is the list index plus one, so with startingDisplayScore 8 the first row
                 // shows 9; rows are spaced 30 pixels below 280.
-                spriteBatch.DrawString(scoreSpriteFont, (fontScore + 1).ToString(), new Vector2(150, 280 + count * 30), Color.Yellow);
-                spriteBatch.DrawString(scoreSpriteFont, Program.CurrentHighScores.FilteredHighScores[fontScore].Name, new Vector2(200, 280 + count * 30), Color.Yellow);
+                spriteBatch.DrawString(scoreSpriteFont, (scoreIndex + 1).ToString(), new Vector2(150, 280 + count * 30), Color.Yellow);
+                spriteBatch.DrawString(scoreSpriteFont, Program.CurrentHighScores.FilteredHighScores[scoreIndex].Name, new Vector2(200, 280 + count * 30), Color.Yellow);
                 StringBuilder scoreText = new StringBuilder();
                 // The score is converted to a whole number and left-padded with zeros to 8 digits,
                 // e.g. 4521 becomes 00004521; longer values are drawn unpadded.
-                scoreText.Append(Convert.ToInt32(Program.CurrentHighScores.FilteredHighScores[fontScore].Score).ToString());
+                scoreText.Append(Convert.ToInt32(Program.CurrentHighScores.FilteredHighScores[scoreIndex].Score).ToString());
                 while (scoreText.Length < 8)
                     scoreText.Insert(0, "0");
                 spriteBatch.DrawString(scoreSpriteFont, scoreText, new Vector2(450, 280 + count * 30), Color.Yellow);
                 StringBuilder maxSpeedText = new StringBuilder();
                 // Max speed is padded to 4 digits, e.g. 87 becomes 0087.
-                maxSpeedText.Append(Convert.ToInt32(Program.CurrentHighScores.FilteredHighScores[fontScore].MaxSpeed).ToString());
+                maxSpeedText.Append(Convert.ToInt32(Program.CurrentHighScores.FilteredHighScores[scoreIndex].MaxSpeed).ToString());
                 while (maxSpeedText.Length < 4)
                     maxSpeedText.Insert(0, "0");
                 spriteBatch.DrawString(scoreSpriteFont, maxSpeedText, new Vector2(640, 280 + count * 30), Color.Yellow);
                 StringBuilder wavesText = new StringBuilder();
                 // Waves are padded to 3 digits, e.g. 7 becomes 007.
-                wavesText.Append(Convert.ToInt32(Program.CurrentHighScores.FilteredHighScores[fontScore].Waves).ToString());
+                wavesText.Append(Convert.ToInt32(Program.CurrentHighScores.FilteredHighScores[scoreIndex].Waves).ToString());
                 while (wavesText.Length < 3)
                     wavesText.Insert(0, "0");
                 spriteBatch.DrawString(scoreSpriteFont, wavesText, new Vector2(820, 280 + count * 30), Color.Yellow);
                 // The date format follows the current culture's short date pattern.
-                spriteBatch.DrawString(scoreSpriteFont, Program.CurrentHighScores.FilteredHighScores[fontScore].ScoreDate.ToShortDateString(), new Vector2(950, 280 + count * 30), Color.Yellow);
+                spriteBatch.DrawString(scoreSpriteFont, Program.CurrentHighScores.FilteredHighScores[scoreIndex].ScoreDate.ToShortDateString(), new Vector2(950, 280 + count * 30), Color.Yellow);
                 count++;
-                fontScore++;
+                scoreIndex++;
             }
             spriteBatch.DrawString(scoreSpriteFont, "UP / DOWN - SCROLL SCORES", new Vector2(600, 560), Color.Red);
             spriteBatch.DrawString(scoreSpriteFont, "Left / Right - toggle Game Mode", new Vector2(600, 590), Color.Red);

@@ -300,13 +300,13 @@ namespace HyperShip
                 if (Program.LevelSpeed == currentLevel.MaxYSpeed)
                 {
                     // Max image grows & shrinks to alert user that they are going at maximum speed.
-                    AButtonSmallSource = new Rectangle(0, 0, max.Width, max.Height);
+                    maxSource = new Rectangle(0, 0, max.Width, max.Height);
                     // Half of the scaled size is subtracted so the image stays centred on (1073,
                     // 132) as it scales. For example, scale 1.2 on a 100-pixel-wide image gives an
                     // x of 1073 - 60 = 1013.
                     int newWidth = Convert.ToInt32(maxImageScale * max.Width / 2);
                     int newHeight = Convert.ToInt32(maxImageScale * max.Height / 2);
-                    spriteBatch.Draw(max, new Vector2(1073 - newWidth, 132 - newHeight), AButtonSmallSource, Color.White, 0f, Vector2.Zero, maxImageScale, SpriteEffects.None, 0f);
+                    spriteBatch.Draw(max, new Vector2(1073 - newWidth, 132 - newHeight), maxSource, Color.White, 0f, Vector2.Zero, maxImageScale, SpriteEffects.None, 0f);
                 }
                 else if (Program.LevelSpeed > 1)
                 {
@@ -459,12 +459,12 @@ namespace HyperShip
             }
             else
             {
-                Rectangle AButtonSmallSource = new Rectangle(0, 0, intro4.Width, intro4.Height);
+                Rectangle intro4Source = new Rectangle(0, 0, intro4.Width, intro4.Height);
                 // Subtracting half the scaled size keeps intro4 centred on the middle of the
                 // 1280x720 screen as ohNoScale changes.
                 int newWidth = Convert.ToInt32(ohNoScale * intro4.Width / 2);
                 int newHeight = Convert.ToInt32(ohNoScale * intro4.Height / 2);
-                spriteBatch.Draw(intro4, new Vector2(640 - newWidth, 360 - newHeight), AButtonSmallSource, Color.White, 0f, Vector2.Zero, ohNoScale, SpriteEffects.None, 0f);
+                spriteBatch.Draw(intro4, new Vector2(640 - newWidth, 360 - newHeight), intro4Source, Color.White, 0f, Vector2.Zero, ohNoScale, SpriteEffects.None, 0f);
             }
         }
 

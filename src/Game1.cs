@@ -135,7 +135,7 @@ namespace HyperShip
         int gameTypeFilter;
         int startingDisplayScore;
         bool updateShotPositions;
-        Rectangle AButtonSmallSource;
+        Rectangle maxSource;
         bool storageStarted;
         Vector2 shotPositionOffset;
         bool reviveShipFound;

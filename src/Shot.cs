@@ -128,7 +128,7 @@ namespace HyperShip
       /// Moves an active shot, tests it against blocks, and retires it once it leaves the top of
       /// the view.
       /// </summary>
-      public void UpdateIntroShots(Camera currentCamera, Blocks currentBlocks, Ship thisShip, SoundBank soundBank, Awardments currentAwardments)
+      public void Update(Camera currentCamera, Blocks currentBlocks, Ship thisShip, SoundBank soundBank, Awardments currentAwardments)
       {
          if (CurrentShotStatus == ShotStatus.Active)
          {

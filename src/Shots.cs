@@ -51,7 +51,7 @@ namespace HyperShip
          {
             for (int i = 0; i < ListOfShots.Count(); ++i)
             {
-               ListOfShots[i].UpdateIntroShots(currentCamera, currentBlocks, thisShip, soundBank, currentAwardments);
+               ListOfShots[i].Update(currentCamera, currentBlocks, thisShip, soundBank, currentAwardments);
             }
          }
       }

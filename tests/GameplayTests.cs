@@ -238,7 +238,7 @@ namespace HyperShip.Tests
                     Shot shot = ShipOf(game).CurrentShots.ListOfShots.First(s => s.CurrentShotStatus == ShotStatus.InActive);
                     shot.Position = overlapping[0].Position + new Vector2(26, 16);
                     shot.CurrentShotStatus = ShotStatus.Active;
-                    shot.UpdateIntroShots(Field<Camera>(game, "currentCamera"), WaveOf(game).CurrentBlocks, ShipOf(game), Field<SoundBank>(game, "soundBank"), Field<Awardments>(game, "currentAwardments"));
+                    shot.Update(Field<Camera>(game, "currentCamera"), WaveOf(game).CurrentBlocks, ShipOf(game), Field<SoundBank>(game, "soundBank"), Field<Awardments>(game, "currentAwardments"));
                     Assert.Single(overlapping, block => block.CurrentBlockStatus == Block.BlockStatus.Inactive);
                 }),
                 Killed(), Wait(2), Check(game => Assert.True(Program.LevelSpeed < 1))), 600);
