@@ -40,7 +40,7 @@ namespace HyperShip
             Zoom = 1.0f;
             // Starts centred on the 1280 by 720 view, matching Reset, so that position (640, 360)
             // maps to the screen centre.
-            Position = new Vector2(1280/2,720/2);    //Set initial center position of the camera
+            Position = new Vector2(ViewportWidth/2,ViewportHeight/2);    //Set initial center position of the camera
         }
 
         //Method: Update()

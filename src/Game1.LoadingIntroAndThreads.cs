@@ -337,7 +337,7 @@ namespace HyperShip
             // Example: at a frequency of 50,000,000, an elapsed count of 1,650,000 gives 330,000
             // ticks, which is 33 ms. The multiply comes first so that integer division does not
             // truncate to zero.
-            elapsedTime = TimeSpan.FromTicks(elapsedTicks * 10000000L / Stopwatch.Frequency);
+            elapsedTime = TimeSpan.FromTicks(elapsedTicks * TimeSpan.TicksPerSecond / Stopwatch.Frequency);
 
             // Now just add onto the TotalGameTime based on the the time this loop cycle is running slow and fast
             return new GameTime(loadStartTime.TotalGameTime + elapsedTime, elapsedTime);

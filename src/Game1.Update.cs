@@ -211,7 +211,7 @@ namespace HyperShip
             percentComplete.Length = 0;
             percentComplete.Append("Starting fun engine");
             loadingLength = 25;
-            updateAudioTimer = 2f;
+            updateAudioTimer = AUDIO_TIME;
             // Twenty skull particles are created, centred at 640, 360.
             skullParticles = new Particles(20, Content, Particle.ParticleType.Skull1);
             skullLocation = new Vector2(640, 360);
@@ -408,7 +408,7 @@ namespace HyperShip
                 }
                 else
                 {
-                    updateAudioTimer = 2f;
+                    updateAudioTimer = AUDIO_TIME;
                     audioEngine.Update();
                 }
                 isUpdate = true;
@@ -677,7 +677,7 @@ namespace HyperShip
                             {
                                 currentGameState.Paused = true;
                             }
-                            controllerDisconnectedTimer = 3f;
+                            controllerDisconnectedTimer = ERROR_DISPLAY_TIME;
                         }
                     }
                     if (currentGameState.CurrentGameMode == GameState.GameMode.CoinDown)

@@ -119,7 +119,7 @@ namespace HyperShip
                     }
 
                     //Show the END message
-                    endMessageTimer = 7.0f;
+                    endMessageTimer = END_MESSAGE_TIME;
                 }
                 else if (currentLevel.CurrentWave == 11)
                     currentLevel.CurrentWave = 0;
@@ -412,7 +412,7 @@ namespace HyperShip
 
                 // Scrolls a page of five awardments; the list is clamped so the last five stay
                 // visible.
-                awardmentScrollPosition += 5;
+                awardmentScrollPosition += AWARDMENT_SCROLL_AMOUNT;
 
                 // If there are fewer than five awardments this limit is negative, and the clamp
                 // sets the position below zero.
@@ -428,7 +428,7 @@ namespace HyperShip
             {
                 menuUpHeld = 0;
 
-                awardmentScrollPosition -= 5;
+                awardmentScrollPosition -= AWARDMENT_SCROLL_AMOUNT;
 
                 if (awardmentScrollPosition < 0)
                 {
@@ -457,7 +457,7 @@ namespace HyperShip
                 // its limit.
                 soundBank.PlayCue("Ting");
 
-                awardmentScrollPosition -= 5;
+                awardmentScrollPosition -= AWARDMENT_SCROLL_AMOUNT;
 
                 if (awardmentScrollPosition < 0)
                 {
@@ -469,7 +469,7 @@ namespace HyperShip
             {
                 soundBank.PlayCue("Ting");
 
-                awardmentScrollPosition += 5;
+                awardmentScrollPosition += AWARDMENT_SCROLL_AMOUNT;
 
                 if (awardmentScrollPosition > currentAwardments.Count() - 5)
                 {

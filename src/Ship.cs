@@ -761,7 +761,7 @@ namespace HyperShip
                             HasShield = false;
 
                             RumbleObject.Rumble_Killed(CurrentPlayerIndex);
-                            InvunerableOnRespawnTimer = 5;
+                            InvunerableOnRespawnTimer = INVUNERABLE_TIME;
                         }
                         else
                         {
