@@ -60,7 +60,7 @@ namespace HyperShip
                 spriteBatch.DrawString(scoreSpriteFont, maxSpeedText, new Vector2(640, 280 + count * 30), Color.Yellow);
                 StringBuilder wavesText = new StringBuilder();
                 // Waves are padded to 3 digits, e.g. 7 becomes 007.
-                wavesText.Append(Convert.ToInt32(Program.CurrentHighScores.FilteredHighScores[scoreIndex].Waves).ToString());
+                wavesText.Append(Program.CurrentHighScores.FilteredHighScores[scoreIndex].Waves.ToString());
                 while (wavesText.Length < 3)
                     wavesText.Insert(0, "0");
                 spriteBatch.DrawString(scoreSpriteFont, wavesText, new Vector2(820, 280 + count * 30), Color.Yellow);

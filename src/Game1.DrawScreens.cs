@@ -124,8 +124,8 @@ namespace HyperShip
                     {
                         // Draw arrows and wave count.
                         spriteBatch.DrawString(menuSpriteFont, "Wave", new Vector2(856, 350 + yOffset), Color.Gray);
-                        spriteBatch.Draw(arrowLeft, new Rectangle(835, Convert.ToInt32(404 + yOffset), arrowLeft.Width, arrowLeft.Height), Color.White);
-                        spriteBatch.Draw(arrowRight, new Rectangle(950, Convert.ToInt32(404 + yOffset), arrowRight.Width, arrowRight.Height), Color.White);
+                        spriteBatch.Draw(arrowLeft, new Rectangle(835, 404 + yOffset, arrowLeft.Width, arrowLeft.Height), Color.White);
+                        spriteBatch.Draw(arrowRight, new Rectangle(950, 404 + yOffset, arrowRight.Width, arrowRight.Height), Color.White);
                         // CurrentWave is zero-based and is shown plus one. At wave index 9 the
                         // number reads "10", which is two digits, so it is drawn 15 pixels further
                         // left to stay centred between the arrows.

@@ -369,9 +369,8 @@ namespace HyperShip
                         bool controllerMissing = false;
                         for (int i = 0; i < currentShips.CurrentShips.Count(); i++)
                         {
-                            // CurrentPlayerIndex is cast to PlayerIndex so each ship reads the pad
-                            // it was assigned.
-                            GamePadState gamePadState = GamePad.GetState((PlayerIndex)currentShips.CurrentShips[i].CurrentPlayerIndex);
+                            // Each ship reads the pad it was assigned.
+                            GamePadState gamePadState = GamePad.GetState(currentShips.CurrentShips[i].CurrentPlayerIndex);
                             if (currentShips.CurrentShips[i].CurrentStatus != Ship.Status.InActive && !gamePadState.IsConnected)
                             {
                                 controllerMissing = true;
@@ -389,7 +388,7 @@ namespace HyperShip
                 if (currentGameState.CurrentGameState != GameState.GameStateType.NormalGame)
                 {
                     // stop all rumbles outside of game play
-                    for (int i = 0; i < currentShips.CurrentShips.Count; i++) { currentShips.CurrentShips[i].RumbleObject.StopRumble((PlayerIndex)currentShips.CurrentShips[i].CurrentPlayerIndex); }
+                    for (int i = 0; i < currentShips.CurrentShips.Count; i++) { currentShips.CurrentShips[i].RumbleObject.StopRumble(currentShips.CurrentShips[i].CurrentPlayerIndex); }
                 }
                 // The previous pad states are copied only after the state handlers and the
                 // disconnect checks have run. That lets the handlers compare this frame with the
@@ -618,7 +617,7 @@ namespace HyperShip
                         menuHighlightPosition = new Vector2(450, 302);
                         for (int i = 0; i < currentShips.CurrentShips.Count(); i++)
                         {
-                            currentShips.CurrentShips[i].RumbleObject.StopRumble((PlayerIndex)currentShips.CurrentShips[i].CurrentPlayerIndex);
+                            currentShips.CurrentShips[i].RumbleObject.StopRumble(currentShips.CurrentShips[i].CurrentPlayerIndex);
                         }
                     }
                 }
@@ -703,7 +702,7 @@ namespace HyperShip
             // have timed out are applied either way.
             for (int i = 0; i < currentShips.CurrentShips.Count; i++)
             {
-                currentShips.CurrentShips[i].RumbleObject.Update((PlayerIndex)currentShips.CurrentShips[i].CurrentPlayerIndex, currentGameState.EnableRumble);
+                currentShips.CurrentShips[i].RumbleObject.Update(currentShips.CurrentShips[i].CurrentPlayerIndex, currentGameState.EnableRumble);
             }
         }
     }
