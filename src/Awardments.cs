@@ -82,67 +82,26 @@ namespace HyperShip
          awardmentDisplayText = content.Load<SpriteFont>("Fonts\\ArcadeFontTextureScores");
          awardmentBackground = content.Load<Texture2D>("UI\\AwardmentBackground");
 
-         Awardment thisAwardment;
-
-         thisAwardment = new Awardment(AwardmentType.ReachMaxSpeed, content);
-         Add(thisAwardment);
-
-         thisAwardment = new Awardment(AwardmentType.Reach1200Speed, content);
-         Add(thisAwardment);
-
-         thisAwardment = new Awardment(AwardmentType.Reach1500Speed, content);
-         Add(thisAwardment);
-
-         thisAwardment = new Awardment(AwardmentType.DestroyGiantAsteroid, content);
-         Add(thisAwardment);
-
-         thisAwardment = new Awardment(AwardmentType.DestorySpaceMines, content);
-         Add(thisAwardment);
-
-         thisAwardment = new Awardment(AwardmentType.ThreeBombs, content);
-         Add(thisAwardment);
-
-         thisAwardment = new Awardment(AwardmentType.SpaceBees, content);
-         Add(thisAwardment);
-
-         thisAwardment = new Awardment(AwardmentType.Collect1000Coins, content);
-         Add(thisAwardment);
-
-         thisAwardment = new Awardment(AwardmentType.Collect2000Coins, content);
-         Add(thisAwardment);
-
-         thisAwardment = new Awardment(AwardmentType.Collect200CoinDown, content);
-         Add(thisAwardment);
-
-         thisAwardment = new Awardment(AwardmentType.Score150k, content);
-         Add(thisAwardment);
-
-         thisAwardment = new Awardment(AwardmentType.CompleteAllWaves, content);
-         Add(thisAwardment);
-
-         thisAwardment = new Awardment(AwardmentType.CompleteWavesTwice, content);
-         Add(thisAwardment);
-
-         thisAwardment = new Awardment(AwardmentType.NoFiring, content);
-         Add(thisAwardment);
-
-         thisAwardment = new Awardment(AwardmentType.CompleteAllCoinDownWaves, content);
-         Add(thisAwardment);
-
-         thisAwardment = new Awardment(AwardmentType.CompleteAllHardCoreWaves, content);
-         Add(thisAwardment);
-
-         thisAwardment = new Awardment(AwardmentType.FiveXMultiplier, content);
-         Add(thisAwardment);
-
-         thisAwardment = new Awardment(AwardmentType.TenGreenCoins, content);
-         Add(thisAwardment);
-
-         thisAwardment = new Awardment(AwardmentType.ItTakesTwo, content);
-         Add(thisAwardment);
-
-         thisAwardment = new Awardment(AwardmentType.FunSloth, content);
-         Add(thisAwardment);
+         Add(new Awardment(AwardmentType.ReachMaxSpeed, content));
+         Add(new Awardment(AwardmentType.Reach1200Speed, content));
+         Add(new Awardment(AwardmentType.Reach1500Speed, content));
+         Add(new Awardment(AwardmentType.DestroyGiantAsteroid, content));
+         Add(new Awardment(AwardmentType.DestorySpaceMines, content));
+         Add(new Awardment(AwardmentType.ThreeBombs, content));
+         Add(new Awardment(AwardmentType.SpaceBees, content));
+         Add(new Awardment(AwardmentType.Collect1000Coins, content));
+         Add(new Awardment(AwardmentType.Collect2000Coins, content));
+         Add(new Awardment(AwardmentType.Collect200CoinDown, content));
+         Add(new Awardment(AwardmentType.Score150k, content));
+         Add(new Awardment(AwardmentType.CompleteAllWaves, content));
+         Add(new Awardment(AwardmentType.CompleteWavesTwice, content));
+         Add(new Awardment(AwardmentType.NoFiring, content));
+         Add(new Awardment(AwardmentType.CompleteAllCoinDownWaves, content));
+         Add(new Awardment(AwardmentType.CompleteAllHardCoreWaves, content));
+         Add(new Awardment(AwardmentType.FiveXMultiplier, content));
+         Add(new Awardment(AwardmentType.TenGreenCoins, content));
+         Add(new Awardment(AwardmentType.ItTakesTwo, content));
+         Add(new Awardment(AwardmentType.FunSloth, content));
       }
 
       #endregion

@@ -109,8 +109,7 @@ namespace HyperShip
             fakeLevel = new Level();
             // This one-wave level and the empty item set give the menus something to draw without
             // a real level loaded.
-            Wave fakeWave = new Wave(Content, 1);
-            fakeLevel.Waves.Add(fakeWave);
+            fakeLevel.Waves.Add(new Wave(Content, 1));
             fakeItems = new Items(Content);
             currentCamera = new Camera(); // for the purposes of the menu
             currentGameState.InGame = false; // for the purposes of the menu

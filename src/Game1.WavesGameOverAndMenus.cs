@@ -752,8 +752,7 @@ namespace HyperShip
             if (AllAButtonPressed() || AllStartButtonPressed() || SpaceBarPressed() || EnterPressed())
             {
                 //Along with saving, save the menu
-                System.Threading.Thread worker = new System.Threading.Thread(SaveOptionsWorkerThread);
-                worker.Start();
+                new System.Threading.Thread(SaveOptionsWorkerThread).Start();
 
                 soundBank.PlayCue("Select");
 
@@ -771,8 +770,7 @@ namespace HyperShip
             if (AllBButtonPressed() || AllBackButtonPressed())
             {
                 //Save options before backing out
-                System.Threading.Thread worker = new System.Threading.Thread(SaveOptionsWorkerThread);
-                worker.Start();
+                new System.Threading.Thread(SaveOptionsWorkerThread).Start();
                 soundBank.PlayCue("MenuBack");
 
                 //Reset Selected Menu Option

@@ -36,14 +36,10 @@ namespace HyperShip
             currentTexture = 0;
             animationTimer = COIN_ANIMATION_TIME;
 
-            Texture2D tempTexture = content.Load<Texture2D>("Items\\ItemBackground1");
-            backgroundTextures.Add(tempTexture);
-            tempTexture = content.Load<Texture2D>("Items\\ItemBackground2");
-            backgroundTextures.Add(tempTexture);
-            tempTexture = content.Load<Texture2D>("Items\\ItemBackground3");
-            backgroundTextures.Add(tempTexture);
-            tempTexture = content.Load<Texture2D>("Items\\ItemBackground4");
-            backgroundTextures.Add(tempTexture);
+            backgroundTextures.Add(content.Load<Texture2D>("Items\\ItemBackground1"));
+            backgroundTextures.Add(content.Load<Texture2D>("Items\\ItemBackground2"));
+            backgroundTextures.Add(content.Load<Texture2D>("Items\\ItemBackground3"));
+            backgroundTextures.Add(content.Load<Texture2D>("Items\\ItemBackground4"));
         }
 
         // update the itemslist, controls item behavior despawning

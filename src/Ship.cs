@@ -300,29 +300,18 @@ namespace HyperShip
                 case PlayerIndex.One:
                     CurrentShots = new Shots(content);
 
-                    Shot leftTempShot = new Shot(content, ShotType.Laser1);
-                    Shot leftTemp2Shot = new Shot(content, ShotType.Laser1);
-                    Shot leftTemp3Shot = new Shot(content, ShotType.Laser1);
-                    Shot rightTempShot = new Shot(content, ShotType.Laser1);
-                    Shot rightTemp2Shot = new Shot(content, ShotType.Laser1);
-                    Shot rightTemp3Shot = new Shot(content, ShotType.Laser1);
-                    Shot centerTempShot = new Shot(content, ShotType.Laser1);
-                    Shot centerTemp2Shot = new Shot(content, ShotType.Laser1);
-                    Shot centerTemp3Shot = new Shot(content, ShotType.Laser1);
-                    Shot autoFireTempShot = new Shot(content, ShotType.Laser1);
-
                     // Ten pooled shots are shared by the left, right, centre and auto-fire shots.
                     // UpdateShooting counts only the free ones.
-                    CurrentShots.ListOfShots.Add(leftTempShot);
-                    CurrentShots.ListOfShots.Add(leftTemp2Shot);
-                    CurrentShots.ListOfShots.Add(leftTemp3Shot);
-                    CurrentShots.ListOfShots.Add(rightTempShot);
-                    CurrentShots.ListOfShots.Add(rightTemp2Shot);
-                    CurrentShots.ListOfShots.Add(rightTemp3Shot);
-                    CurrentShots.ListOfShots.Add(centerTempShot);
-                    CurrentShots.ListOfShots.Add(centerTemp2Shot);
-                    CurrentShots.ListOfShots.Add(centerTemp3Shot);
-                    CurrentShots.ListOfShots.Add(autoFireTempShot);
+                    CurrentShots.ListOfShots.Add(new Shot(content, ShotType.Laser1));
+                    CurrentShots.ListOfShots.Add(new Shot(content, ShotType.Laser1));
+                    CurrentShots.ListOfShots.Add(new Shot(content, ShotType.Laser1));
+                    CurrentShots.ListOfShots.Add(new Shot(content, ShotType.Laser1));
+                    CurrentShots.ListOfShots.Add(new Shot(content, ShotType.Laser1));
+                    CurrentShots.ListOfShots.Add(new Shot(content, ShotType.Laser1));
+                    CurrentShots.ListOfShots.Add(new Shot(content, ShotType.Laser1));
+                    CurrentShots.ListOfShots.Add(new Shot(content, ShotType.Laser1));
+                    CurrentShots.ListOfShots.Add(new Shot(content, ShotType.Laser1));
+                    CurrentShots.ListOfShots.Add(new Shot(content, ShotType.Laser1));
 
                     LivesIcon = content.Load<Texture2D>("UI\\LivesIcon1");
                     shield = content.Load<Texture2D>("Units\\Shield1");
@@ -335,27 +324,16 @@ namespace HyperShip
                 case PlayerIndex.Two:
                     CurrentShots = new Shots(content);
 
-                    Shot leftTempShot2 = new Shot(content, ShotType.Laser2);
-                    Shot leftTemp2Shot2 = new Shot(content, ShotType.Laser2);
-                    Shot leftTemp3Shot2 = new Shot(content, ShotType.Laser2);
-                    Shot rightTempShot2 = new Shot(content, ShotType.Laser2);
-                    Shot rightTemp2Shot2 = new Shot(content, ShotType.Laser2);
-                    Shot rightTemp3Shot2 = new Shot(content, ShotType.Laser2);
-                    Shot centerTempShot2 = new Shot(content, ShotType.Laser2);
-                    Shot centerTemp2Shot2 = new Shot(content, ShotType.Laser2);
-                    Shot centerTemp3Shot2 = new Shot(content, ShotType.Laser2);
-                    Shot autoFireTempShot2 = new Shot(content, ShotType.Laser2);
-
-                    CurrentShots.ListOfShots.Add(leftTempShot2);
-                    CurrentShots.ListOfShots.Add(leftTemp2Shot2);
-                    CurrentShots.ListOfShots.Add(leftTemp3Shot2);
-                    CurrentShots.ListOfShots.Add(rightTempShot2);
-                    CurrentShots.ListOfShots.Add(rightTemp2Shot2);
-                    CurrentShots.ListOfShots.Add(rightTemp3Shot2);
-                    CurrentShots.ListOfShots.Add(centerTempShot2);
-                    CurrentShots.ListOfShots.Add(centerTemp2Shot2);
-                    CurrentShots.ListOfShots.Add(centerTemp3Shot2);
-                    CurrentShots.ListOfShots.Add(autoFireTempShot2);
+                    CurrentShots.ListOfShots.Add(new Shot(content, ShotType.Laser2));
+                    CurrentShots.ListOfShots.Add(new Shot(content, ShotType.Laser2));
+                    CurrentShots.ListOfShots.Add(new Shot(content, ShotType.Laser2));
+                    CurrentShots.ListOfShots.Add(new Shot(content, ShotType.Laser2));
+                    CurrentShots.ListOfShots.Add(new Shot(content, ShotType.Laser2));
+                    CurrentShots.ListOfShots.Add(new Shot(content, ShotType.Laser2));
+                    CurrentShots.ListOfShots.Add(new Shot(content, ShotType.Laser2));
+                    CurrentShots.ListOfShots.Add(new Shot(content, ShotType.Laser2));
+                    CurrentShots.ListOfShots.Add(new Shot(content, ShotType.Laser2));
+                    CurrentShots.ListOfShots.Add(new Shot(content, ShotType.Laser2));
 
                     LivesIcon = content.Load<Texture2D>("UI\\LivesIcon2");
                     shield = content.Load<Texture2D>("Units\\Shield2");
@@ -367,27 +345,16 @@ namespace HyperShip
                 case PlayerIndex.Three:
                     CurrentShots = new Shots(content);
 
-                    Shot leftTempShot3 = new Shot(content, ShotType.Laser3);
-                    Shot leftTemp2Shot3 = new Shot(content, ShotType.Laser3);
-                    Shot leftTemp3Shot3 = new Shot(content, ShotType.Laser3);
-                    Shot rightTempShot3 = new Shot(content, ShotType.Laser3);
-                    Shot rightTemp2Shot3 = new Shot(content, ShotType.Laser3);
-                    Shot rightTemp3Shot3 = new Shot(content, ShotType.Laser3);
-                    Shot centerTempShot3 = new Shot(content, ShotType.Laser3);
-                    Shot centerTemp2Shot3 = new Shot(content, ShotType.Laser3);
-                    Shot centerTemp3Shot3 = new Shot(content, ShotType.Laser3);
-                    Shot autoFireTempShot3 = new Shot(content, ShotType.Laser3);
-
-                    CurrentShots.ListOfShots.Add(leftTempShot3);
-                    CurrentShots.ListOfShots.Add(leftTemp2Shot3);
-                    CurrentShots.ListOfShots.Add(leftTemp3Shot3);
-                    CurrentShots.ListOfShots.Add(rightTempShot3);
-                    CurrentShots.ListOfShots.Add(rightTemp2Shot3);
-                    CurrentShots.ListOfShots.Add(rightTemp3Shot3);
-                    CurrentShots.ListOfShots.Add(centerTempShot3);
-                    CurrentShots.ListOfShots.Add(centerTemp2Shot3);
-                    CurrentShots.ListOfShots.Add(centerTemp3Shot3);
-                    CurrentShots.ListOfShots.Add(autoFireTempShot3);
+                    CurrentShots.ListOfShots.Add(new Shot(content, ShotType.Laser3));
+                    CurrentShots.ListOfShots.Add(new Shot(content, ShotType.Laser3));
+                    CurrentShots.ListOfShots.Add(new Shot(content, ShotType.Laser3));
+                    CurrentShots.ListOfShots.Add(new Shot(content, ShotType.Laser3));
+                    CurrentShots.ListOfShots.Add(new Shot(content, ShotType.Laser3));
+                    CurrentShots.ListOfShots.Add(new Shot(content, ShotType.Laser3));
+                    CurrentShots.ListOfShots.Add(new Shot(content, ShotType.Laser3));
+                    CurrentShots.ListOfShots.Add(new Shot(content, ShotType.Laser3));
+                    CurrentShots.ListOfShots.Add(new Shot(content, ShotType.Laser3));
+                    CurrentShots.ListOfShots.Add(new Shot(content, ShotType.Laser3));
 
                     LivesIcon = content.Load<Texture2D>("UI\\LivesIcon3");
                     shield = content.Load<Texture2D>("Units\\Shield3");
@@ -399,27 +366,16 @@ namespace HyperShip
                 case PlayerIndex.Four:
                     CurrentShots = new Shots(content);
 
-                    Shot leftTempShot4 = new Shot(content, ShotType.Laser4);
-                    Shot leftTemp2Shot4 = new Shot(content, ShotType.Laser4);
-                    Shot leftTemp3Shot4 = new Shot(content, ShotType.Laser4);
-                    Shot rightTempShot4 = new Shot(content, ShotType.Laser4);
-                    Shot rightTemp2Shot4 = new Shot(content, ShotType.Laser4);
-                    Shot rightTemp3Shot4 = new Shot(content, ShotType.Laser4);
-                    Shot centerTempShot4 = new Shot(content, ShotType.Laser4);
-                    Shot centerTemp2Shot4 = new Shot(content, ShotType.Laser4);
-                    Shot centerTemp3Shot4 = new Shot(content, ShotType.Laser4);
-                    Shot autoFireTempShot4 = new Shot(content, ShotType.Laser4);
-
-                    CurrentShots.ListOfShots.Add(leftTempShot4);
-                    CurrentShots.ListOfShots.Add(leftTemp2Shot4);
-                    CurrentShots.ListOfShots.Add(leftTemp3Shot4);
-                    CurrentShots.ListOfShots.Add(rightTempShot4);
-                    CurrentShots.ListOfShots.Add(rightTemp2Shot4);
-                    CurrentShots.ListOfShots.Add(rightTemp3Shot4);
-                    CurrentShots.ListOfShots.Add(centerTempShot4);
-                    CurrentShots.ListOfShots.Add(centerTemp2Shot4);
-                    CurrentShots.ListOfShots.Add(centerTemp3Shot4);
-                    CurrentShots.ListOfShots.Add(autoFireTempShot4);
+                    CurrentShots.ListOfShots.Add(new Shot(content, ShotType.Laser4));
+                    CurrentShots.ListOfShots.Add(new Shot(content, ShotType.Laser4));
+                    CurrentShots.ListOfShots.Add(new Shot(content, ShotType.Laser4));
+                    CurrentShots.ListOfShots.Add(new Shot(content, ShotType.Laser4));
+                    CurrentShots.ListOfShots.Add(new Shot(content, ShotType.Laser4));
+                    CurrentShots.ListOfShots.Add(new Shot(content, ShotType.Laser4));
+                    CurrentShots.ListOfShots.Add(new Shot(content, ShotType.Laser4));
+                    CurrentShots.ListOfShots.Add(new Shot(content, ShotType.Laser4));
+                    CurrentShots.ListOfShots.Add(new Shot(content, ShotType.Laser4));
+                    CurrentShots.ListOfShots.Add(new Shot(content, ShotType.Laser4));
 
                     LivesIcon = content.Load<Texture2D>("UI\\LivesIcon4");
                     shield = content.Load<Texture2D>("Units\\Shield4");
@@ -431,21 +387,14 @@ namespace HyperShip
             }
 
             //power shots
-            Shot powerShot1 = new Shot(content, ShotType.PowerShot);
-            Shot powerShot2 = new Shot(content, ShotType.PowerShot);
-            Shot powerShot3 = new Shot(content, ShotType.PowerShot);
-            Shot powerShot4 = new Shot(content, ShotType.PowerShot);
-            Shot powerShot5 = new Shot(content, ShotType.PowerShot);
-            Shot powerShot6 = new Shot(content, ShotType.PowerShot);
-
             // Six power-shot slots live in the same pool and are told apart by ShotType when
             // counting free shots.
-            CurrentShots.ListOfShots.Add(powerShot1);
-            CurrentShots.ListOfShots.Add(powerShot2);
-            CurrentShots.ListOfShots.Add(powerShot3);
-            CurrentShots.ListOfShots.Add(powerShot4);
-            CurrentShots.ListOfShots.Add(powerShot5);
-            CurrentShots.ListOfShots.Add(powerShot6);
+            CurrentShots.ListOfShots.Add(new Shot(content, ShotType.PowerShot));
+            CurrentShots.ListOfShots.Add(new Shot(content, ShotType.PowerShot));
+            CurrentShots.ListOfShots.Add(new Shot(content, ShotType.PowerShot));
+            CurrentShots.ListOfShots.Add(new Shot(content, ShotType.PowerShot));
+            CurrentShots.ListOfShots.Add(new Shot(content, ShotType.PowerShot));
+            CurrentShots.ListOfShots.Add(new Shot(content, ShotType.PowerShot));
 
 
             // A new ship starts InActive even though ResetShip set it Alive. Respawn ignores

@@ -65,17 +65,10 @@ namespace HyperShip
             CurrentShips = new List<Ship>();
 
             // The list index of a ship matches its PlayerIndex order, One to Four.
-            Ship playerOneShip = new Ship(content, PlayerIndex.One);
-            CurrentShips.Add(playerOneShip);
-
-            Ship playerTwoShip = new Ship(content, PlayerIndex.Two);
-            CurrentShips.Add(playerTwoShip);
-
-            Ship playerThreeShip = new Ship(content, PlayerIndex.Three);
-            CurrentShips.Add(playerThreeShip);
-
-            Ship playerFourShip = new Ship(content, PlayerIndex.Four);
-            CurrentShips.Add(playerFourShip);
+            CurrentShips.Add(new Ship(content, PlayerIndex.One));
+            CurrentShips.Add(new Ship(content, PlayerIndex.Two));
+            CurrentShips.Add(new Ship(content, PlayerIndex.Three));
+            CurrentShips.Add(new Ship(content, PlayerIndex.Four));
 
             // UI
             scoreSpriteFont = content.Load<SpriteFont>("Fonts\\ArcadeFontTextureScores");

@@ -70,8 +70,7 @@ namespace HyperShip
          {
             case ShotType.Laser1:
                ShotParticles = new Particles(5, content, Particle.ParticleType.RedLaser);
-               Texture2D tempShotTexture1 = content.Load<Texture2D>("Units\\Laser1");
-               textures.Add(tempShotTexture1);
+               textures.Add(content.Load<Texture2D>("Units\\Laser1"));
                Direction = new Vector2(0f, -1f);
                Speed = new Vector2(0f, 1000f);
                Damage = 25;
@@ -79,8 +78,7 @@ namespace HyperShip
                break;
             case ShotType.Laser2:
                ShotParticles = new Particles(5, content, Particle.ParticleType.BlueLaser);
-               Texture2D tempShotTexture2 = content.Load<Texture2D>("Units\\Laser2");
-               textures.Add(tempShotTexture2);
+               textures.Add(content.Load<Texture2D>("Units\\Laser2"));
                Direction = new Vector2(0f, -1f);
                Speed = new Vector2(0f, 1000f);
                Damage = 25;
@@ -88,8 +86,7 @@ namespace HyperShip
                break;
             case ShotType.Laser3:
                ShotParticles = new Particles(5, content, Particle.ParticleType.GreenLaser);
-               Texture2D tempShotTexture3 = content.Load<Texture2D>("Units\\Laser3");
-               textures.Add(tempShotTexture3);
+               textures.Add(content.Load<Texture2D>("Units\\Laser3"));
                Direction = new Vector2(0f, -1f);
                Speed = new Vector2(0f, 1000f);
                Damage = 25;
@@ -97,8 +94,7 @@ namespace HyperShip
                break;
             case ShotType.Laser4:
                ShotParticles = new Particles(5, content, Particle.ParticleType.PurpleLaser);
-               Texture2D tempShotTexture4 = content.Load<Texture2D>("Units\\Laser4");
-               textures.Add(tempShotTexture4);
+               textures.Add(content.Load<Texture2D>("Units\\Laser4"));
                Direction = new Vector2(0f, -1f);
                Speed = new Vector2(0f, 1000f);
                Damage = 25;
@@ -106,8 +102,7 @@ namespace HyperShip
                break;
             case ShotType.PowerShot:
                ShotParticles = new Particles(5, content, Particle.ParticleType.YellowLaser);
-               Texture2D tempShotTexture5 = content.Load<Texture2D>("Units\\PowerShot");
-               textures.Add(tempShotTexture5);
+               textures.Add(content.Load<Texture2D>("Units\\PowerShot"));
                Direction = new Vector2(0f, -1f);
                Speed = new Vector2(0f, 1000f);
                Damage = 10000;

@@ -59,53 +59,28 @@ namespace HyperShip
 
             //Insert all texture2d's into the "textures" list here.  The location is in the list (for reference in the editor) but
             //it is not read by the loader.
-            Texture2D coinTextureRedA = content.Load<Texture2D>("Units\\Coin1a");//0-3
-            Texture2D coinTextureRedB = content.Load<Texture2D>("Units\\Coin1b");
-            Texture2D coinTextureRedC = content.Load<Texture2D>("Units\\Coin1c");
-            Texture2D coinTextureRedD = content.Load<Texture2D>("Units\\Coin1d");
-            Textures.Add(coinTextureRedA);
-            Textures.Add(coinTextureRedB);
-            Textures.Add(coinTextureRedC);
-            Textures.Add(coinTextureRedD);
+            Textures.Add(content.Load<Texture2D>("Units\\Coin1a"));//0-3
+            Textures.Add(content.Load<Texture2D>("Units\\Coin1b"));
+            Textures.Add(content.Load<Texture2D>("Units\\Coin1c"));
+            Textures.Add(content.Load<Texture2D>("Units\\Coin1d"));
 
-            Texture2D coinTextureBlueA = content.Load<Texture2D>("Units\\Coin2a");//4-7
-            Texture2D coinTextureBlueB = content.Load<Texture2D>("Units\\Coin2b");
-            Texture2D coinTextureBlueC = content.Load<Texture2D>("Units\\Coin2c");
-            Texture2D coinTextureBlueD = content.Load<Texture2D>("Units\\Coin2d");
-            Textures.Add(coinTextureBlueA);
-            Textures.Add(coinTextureBlueB);
-            Textures.Add(coinTextureBlueC);
-            Textures.Add(coinTextureBlueD);
+            Textures.Add(content.Load<Texture2D>("Units\\Coin2a"));//4-7
+            Textures.Add(content.Load<Texture2D>("Units\\Coin2b"));
+            Textures.Add(content.Load<Texture2D>("Units\\Coin2c"));
+            Textures.Add(content.Load<Texture2D>("Units\\Coin2d"));
 
-            Texture2D coinTextureGreenA = content.Load<Texture2D>("Items\\Coin3a");//8-11
-            Texture2D coinTextureGreenB = content.Load<Texture2D>("Items\\Coin3b");
-            Texture2D coinTextureGreenC = content.Load<Texture2D>("Items\\Coin3c");
-            Texture2D coinTextureGreenD = content.Load<Texture2D>("Items\\Coin3d");
-            Textures.Add(coinTextureGreenA);
-            Textures.Add(coinTextureGreenB);
-            Textures.Add(coinTextureGreenC);
-            Textures.Add(coinTextureGreenD);
+            Textures.Add(content.Load<Texture2D>("Items\\Coin3a"));//8-11
+            Textures.Add(content.Load<Texture2D>("Items\\Coin3b"));
+            Textures.Add(content.Load<Texture2D>("Items\\Coin3c"));
+            Textures.Add(content.Load<Texture2D>("Items\\Coin3d"));
 
-            Texture2D startItemPowerShot = content.Load<Texture2D>("Items\\PowerShot");//12
-            Textures.Add(startItemPowerShot);
-
-            Texture2D startItemSlowDown = content.Load<Texture2D>("Items\\SlowDown");//13
-            Textures.Add(startItemSlowDown);
-
-            Texture2D startItemDownDownOne = content.Load<Texture2D>("Items\\DestroyAll");//14
-            Textures.Add(startItemDownDownOne);
-
-            Texture2D startItemFirePowerTwo = content.Load<Texture2D>("Items\\Shield");//15
-            Textures.Add(startItemFirePowerTwo);
-
-            Texture2D ItemHyper = content.Load<Texture2D>("Items\\MaxSpeed");//16
-            Textures.Add(ItemHyper);
-
-            Texture2D ItemInvinsible = content.Load<Texture2D>("Items\\Invinsible");//17
-            Textures.Add(ItemInvinsible);
-
-            Texture2D ItemFunSloth = content.Load<Texture2D>("Items\\FunSloth");//18
-            Textures.Add(ItemFunSloth);
+            Textures.Add(content.Load<Texture2D>("Items\\PowerShot"));//12
+            Textures.Add(content.Load<Texture2D>("Items\\SlowDown"));//13
+            Textures.Add(content.Load<Texture2D>("Items\\DestroyAll"));//14
+            Textures.Add(content.Load<Texture2D>("Items\\Shield"));//15
+            Textures.Add(content.Load<Texture2D>("Items\\MaxSpeed"));//16
+            Textures.Add(content.Load<Texture2D>("Items\\Invinsible"));//17
+            Textures.Add(content.Load<Texture2D>("Items\\FunSloth"));//18
 
             //remaining textures
             AddTexture("Particles\\Blue", content); //19
@@ -145,10 +120,8 @@ namespace HyperShip
         private void AddTexture(string location, ContentManager content)
         {
             // A missing asset makes Load throw a ContentLoadException out of the constructor.
-            Texture2D texture = 
-                content.Load<Texture2D>(location);
             // Appending gives this texture the next free index as its ID.
-            Textures.Add(texture);
+            Textures.Add(content.Load<Texture2D>(location));
             fileLocation = location;
         }
         #endregion
