@@ -596,7 +596,7 @@ namespace HyperShip
         #region Text Create
         private string CreateSaveText()
         {
-            //生成保存文字 
+            //Create the save text
             currentWave.CurrentBlocks.SortBlocks();
             currentWave.CurrentItems.SortItems();
             // The wave's own lists are sorted and deduplicated, not copies of them. Building the
