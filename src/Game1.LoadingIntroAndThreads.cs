@@ -62,8 +62,8 @@ namespace HyperShip
                 currentGameState.Paused = false;
                 currentMenu.CurrentInGameMenuOption = InGameMenuOption.Resume;
 
-                // Pad states are reread on unpause, presumably so that the button that closed the
-                // menu is not also taken as game input.
+                // Pad states are reread on unpause, so that the button that closed the menu is not
+                // also taken as game input.
                 for (int i = 0; i < currentShips.CurrentShips.Count(); ++i)
                 {
                     //get player controls

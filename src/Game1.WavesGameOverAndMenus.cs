@@ -36,7 +36,7 @@ namespace HyperShip
                     // Speed only rises while CurrentWave is below 10, so a run gets at most ten
                     // increases of MAX_SPEED_INCREASE per cycle; SuperSpeed never gets them.
                     currentLevel.MaxYSpeed += MAX_SPEED_INCREASE;
-                    // Starts a 1.5 second timer, presumably for showing the speed increase.
+                    // Starts the 1.5 second "Max Speed Increased!" notice.
                     currentLevel.MaxSpeedIncreaseTimer = 1.5f;
                     soundBank.PlayCue("SpeedIncrease");
                 }
@@ -512,8 +512,8 @@ namespace HyperShip
 
         private void UpdateHighScores(GameTime gameTime)
         {
-            // Set only around the left/right held checks, presumably so those helpers behave
-            // differently on this screen.
+            // Set only around the left/right held checks, so that AllLeftButtonHeld ignores the
+            // right stick on this screen.
             isHighScoresMenu = true;
             #region Trigger menu scrolling
             if (AllLeftButtonHeld())
