@@ -448,7 +448,7 @@ namespace HyperShip
         /// What to do in game when an item is collected.
         /// </summary>
         /// <param name="currentShip">Currect player ship.</param>
-        /// <param name="soundBank">Current Mainbank.</param>
+        /// <param name="soundBank">Current sound bank.</param>
         /// <param name="currentGameMode">Current GameMode.</param>
         public void Collected(Ship currentShip, SoundBank soundBank, GameState.GameMode currentGameMode)
         {
